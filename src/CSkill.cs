@@ -27,9 +27,7 @@ public class CSkill : Item
     public CSkill(int a_nSkillId, int a_nSkillLevel)
     :base(a_nSkillId, false)
     {
-        // m_ServerVal is null here, but the nLevel setter on the next line writes into
-        // m_ServerVal.
-        m_ServerVal = null;
+        m_ServerVal = new Packet.ServerSkill(0, a_nSkillId, 0);
         m_refOwner = null;
         nItemId = a_nSkillId;
         nLevel = a_nSkillLevel;

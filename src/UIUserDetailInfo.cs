@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Screen that UIManager only holds and shows.
+public class UIUserDetailInfo : MonoBehaviour
+{
+}

@@ -1,0 +1,75 @@
+// Stand-in for UnityEngine.Application (Unity 5.x API) and its enums RuntimePlatform, SystemLanguage,
+// NetworkReachability. The device is an Android phone online; its language comes from env UNITY_SYSTEM_LANGUAGE,
+// the bundle id from env UNITY_BUNDLE_IDENTIFIER.
+using System;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        Android = 11,
+    }
+
+    public enum SystemLanguage
+    {
+        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
+        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
+        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
+        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown,
+    }
+
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork,
+    }
+
+    public static class Application
+    {
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+
+        public static SystemLanguage systemLanguage
+        {
+            get
+            {
+                string env = Environment.GetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE");
+                if (string.IsNullOrEmpty(env))
+                    return SystemLanguage.English;
+                SystemLanguage lang;
+                return Enum.TryParse(env, true, out lang) ? lang : SystemLanguage.Unknown;
+            }
+        }
+
+        public static string bundleIdentifier
+        {
+            get
+            {
+                string env = Environment.GetEnvironmentVariable("UNITY_BUNDLE_IDENTIFIER");
+                return string.IsNullOrEmpty(env) ? "com.example.npunch" : env;
+            }
+        }
+
+        // Loads at the end of the current frame the scene the host registered under this name.
+        public static void LoadLevel(string name)
+        {
+            EngineHost.RequestLoad(name);
+        }
+
+        public static void OpenURL(string url)
+        {
+            Console.WriteLine("[OpenURL] " + url);
+        }
+
+        public static void Quit()
+        {
+            EngineHost.QuitRequested = true;
+            Console.WriteLine("[Quit]");
+        }
+    }
+}
