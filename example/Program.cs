@@ -52,6 +52,8 @@ static class Program
                 Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message);
             }
         }
+        // The end of input closes the app, as the player leaving it.
+        EngineHost.Quit();
     }
 
     // A touch: as NGUI sends it, every component of that object that has the handler gets the call,

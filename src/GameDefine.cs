@@ -3,7 +3,7 @@ using System.IO;
 
 public static class GameDefine
 {
-    public const string gameTitle = "OFDP 3D";
+    public const string gameTitle = "Punch";
 
     /// <summary>
     /// Picks the sheet export the tables read: JSON when true, CSV otherwise.

@@ -44,7 +44,8 @@ public abstract class GameMode
 
     public void EnterGame(int a_nMapIndex)
     {
-        StartRound(GetFirstRound(a_nMapIndex));
+        // GetStageInfoList가 맵 인덱스로 이 게임의 행들을 이미 골라 두었다: 첫 행부터 시작한다.
+        StartRound(m_listRound[0]);
 
         m_refGameManager.m_IsGameStart = true;
 
@@ -204,15 +205,6 @@ public abstract class GameMode
         EffectManager.Instance.SetModeEffect(eRoundEffect);
 
         SetGameState(InGameDefine.eGameState.RoundReady);
-    }
-
-    /// <summary>
-    /// The row whose index is the map index, else the first row.
-    /// </summary>
-    protected virtual StageInfo_n GetFirstRound(int a_nMapIndex)
-    {
-        StageInfo_n round = m_listRound.Find(delegate(StageInfo_n item) { return item.index == a_nMapIndex; });
-        return (round != null) ? round : m_listRound[0];
     }
 
     protected int GetRoundPosition()

@@ -68,8 +68,8 @@ namespace UnityEngine
 
         public static void Quit()
         {
-            EngineHost.QuitRequested = true;
             Console.WriteLine("[Quit]");
+            EngineHost.Quit();
         }
     }
 }

@@ -81,14 +81,14 @@ namespace UnityEngine
 
         // Calls the message method (any access level) if the script declares one; an exception is logged and
         // the run goes on, as in Unity. An IEnumerator Start runs as a coroutine.
-        internal void Send(string message)
+        internal void Send(string message, params object[] args)
         {
-            MethodInfo m = FindMessage(GetType(), message);
+            MethodInfo m = FindMessage(GetType(), message, args.Length);
             if (m == null)
                 return;
             try
             {
-                object r = m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
+                object r = m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
                 if (r is IEnumerator routine && this is MonoBehaviour mb)
                     mb.StartCoroutine(routine);
             }
@@ -98,15 +98,15 @@ namespace UnityEngine
             }
         }
 
-        static MethodInfo FindMessage(Type type, string message)
+        static MethodInfo FindMessage(Type type, string message, int argCount)
         {
             MethodInfo found;
-            if (s_messages.TryGetValue((type, message), out found))
+            if (s_messages.TryGetValue((type, message + "/" + argCount), out found))
                 return found;
             for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour); t = t.BaseType)
-                found = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly,
-                    null, Type.EmptyTypes, null);
-            s_messages[(type, message)] = found;
+                found = Array.Find(t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly),
+                    x => x.Name == message && x.GetParameters().Length == argCount);
+            s_messages[(type, message + "/" + argCount)] = found;
             return found;
         }
     }

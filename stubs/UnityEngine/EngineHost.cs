@@ -169,11 +169,26 @@ namespace UnityEngine
             }
         }
 
-        static void Broadcast(string message)
+        static void Broadcast(string message, params object[] args)
         {
             foreach (Behaviour b in Behaviours())
                 if (b.m_started && b.m_onEnabled && !b.m_destroyed)
-                    b.Send(message);
+                    b.Send(message, args);
+        }
+
+        // The phone sends the app to the background (true) or brings it back (false).
+        public static void Pause(bool paused)
+        {
+            Broadcast("OnApplicationPause", paused);
+        }
+
+        // The app ends: Application.Quit, or the host's end of input.
+        public static void Quit()
+        {
+            if (QuitRequested)
+                return;
+            QuitRequested = true;
+            Broadcast("OnApplicationQuit");
         }
 
         static void Resume(bool fixedPhase)
