@@ -9,7 +9,7 @@ using UnityEngine;
 
 static class Program
 {
-    static void Main()
+    internal static void Main()
     {
         Scenes.Register();
         EngineHost.LoadScene(Scenes.Title);
@@ -58,7 +58,7 @@ static class Program
 
     // A touch: as NGUI sends it, every component of that object that has the handler gets the call,
     // with the arguments converted to the handler's parameter types.
-    static void Tap(string objectName, string method, string[] args)
+    internal static void Tap(string objectName, string method, string[] args)
     {
         // An active object of that name is the one on screen; an inactive one is found as well.
         GameObject go = EngineHost.AllGameObjects.FirstOrDefault(g => g.name == objectName && g.activeInHierarchy)
@@ -96,7 +96,7 @@ static class Program
     }
 
     // The active GameObjects in hierarchy order, indented by depth, with the texts of their labels.
-    static void PrintScreen()
+    internal static void PrintScreen()
     {
         foreach (GameObject root in EngineHost.AllGameObjects.Where(g => g.transform.parent == null).ToList())
             Print(root.transform, 0);

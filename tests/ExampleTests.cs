@@ -1,0 +1,31 @@
+using System;
+using System.IO;
+using Xunit;
+
+public class ExampleTests
+{
+    // Issue 2: a new player's run of the README's example, read off its output.
+    [Fact]
+    public void NewPlayerTapsFromTheTitleToTheLobby()
+    {
+        TestHost.Boot();
+        UnityEngine.EngineHost.Reset();
+        StringWriter output = new StringWriter();
+        TextWriter oldOut = Console.Out;
+        TextReader oldIn = Console.In;
+        Console.SetOut(output);
+        Console.SetIn(new StringReader(File.ReadAllText(Path.Combine(TestHost.Repo, "example", "taps.txt"))));
+        try { Program.Main(); }
+        finally { Console.SetOut(oldOut); Console.SetIn(oldIn); }
+        string[] screens = output.ToString().Split("> screen");
+
+        Assert.Contains("Logo1", screens[1]);
+        Assert.Contains("TitleName", screens[2]);
+        Assert.Contains("LoginUI", screens[3]);
+        Assert.Contains("login: account 1", screens[3]);
+        Assert.Contains("Training Center", screens[4]);
+        Assert.Contains("Money: 0", screens[5]);
+        Assert.DoesNotContain("LoginUI", screens[5]);
+        Assert.DoesNotContain("error", output.ToString());
+    }
+}
