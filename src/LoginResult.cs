@@ -2,7 +2,8 @@ namespace Packet
 {
     /// <summary>
     /// The answer to a login: the account (userid and the login ID and password to use next time),
-    /// its units, the running game events and the day's missions (null when the server hands none out).
+    /// its units, the running game events, the day's missions (null when the server hands none out) and
+    /// its attendance (the days attended and the days left of the attend sheet).
     /// </summary>
     public class LoginResult : PacketResult
     {
@@ -15,5 +16,7 @@ namespace Packet
         public ServerEquipment[] equips;
         public GameEventInfo[] events;
         public MissionInfo[] missions;
+        public int attendCount;
+        public int attendRemainDays;
     }
 }

@@ -69,6 +69,8 @@ public class PlayerInfoMgr
             info.SyncGameEventInfo(result.events ?? new Packet.GameEventInfo[0]);
             if (result.missions != null)
                 info.SyncMissionInfo(result.missions);
+            info.m_AttendCount = result.attendCount;
+            info.m_AttendRemainDays = result.attendRemainDays;
 
             info.m_bIsLogined = true;
 

@@ -78,9 +78,6 @@ public class IAPJsonInPayLoad
 public class ShopInfoTable : ITable
 {
     ShopInfo[] m_ShopInfoTable;
-    /// <summary>
-    /// Never cleared by Reset, so loading twice adds each purchasable row a second time.
-    /// </summary>
     public List<ShopInfo> m_CashShopInfo = new List<ShopInfo>();
 
     public ShopInfoTable()
@@ -91,6 +88,7 @@ public class ShopInfoTable : ITable
     {
         TableInfoManager.Instance.m_DicLoadComplete[DataGID.GoogleID.Shop] = false;
         m_ShopInfoTable = null;
+        m_CashShopInfo.Clear();
     }
 
     public void Load()

@@ -32,6 +32,7 @@ public class UIAttendCheck : MonoBehaviour
 
         info.NeedToHandleAttention = false;
         info.SendLocalMessage(GameData.eLocalMessageType.AttendReward, reward.itemID, reward.value);
+        UI_OPMainLobby_Character.Instance.SendCheckCountInfo(false);
 
         gameObject.SetActive(true);
         m_DayLabel.text = a_nAttendCount.ToString();

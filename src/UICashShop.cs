@@ -46,6 +46,16 @@ public class UICashShop : MonoBehaviour
         m_ListLabel.text = sb.ToString();
     }
 
+    // The free-gem button: the ad is offered once the cooldown after the last one is over, else the time left shows.
+    public void OnClickFreeGem()
+    {
+        UIManager ui = UIManager.Instance;
+        if (ui.CanSeeAdsForFreeGem)
+            ui.ShowAdsForFreeRecharge();
+        else
+            ui.m_Popup.OpenOneBtnPopup(Locale.Get("~FailToShowAds") + " " + ui.CheckTimeForFreeGem(), null);
+    }
+
     public void SetStaminaInfo(string a_strTime)
     {
         PlayerInfo info = PlayerInfo.Instance;

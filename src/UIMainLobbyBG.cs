@@ -22,6 +22,10 @@ public class UIMainLobbyBG : MonoBehaviour
 
     void OnEnable()
     {
+        // The bar shows with the lobby: the lobby's music plays again.
+        if (BGMManager.Instance != null)
+            BGMManager.Instance.SetLobbyBGM();
+
         // The lobby shows the account's current values whenever it comes back.
         PlayerInfo info = PlayerInfo.Instance;
         UpdateMoney(info.m_Money.ToString());

@@ -4,11 +4,15 @@
 //                               the server does not hold (a restarted server) is registered again. The save
 //                               sent along is kept, and the answer carries the account, its units from that
 //                               save, the game events and the day's missions the server holds.
+//                               A login on a new day counts a day of attendance (after the attend sheet's last
+//                               day it starts over); the answer carries the count and the days left.
 //   continue {userid, price}    a paid revival: the account must hold the price in cash (its last save).
 //   sync     {platformId, data} keeps the save of the account the save names; a save signed in to a platform
 //                               that another account already holds gets those accounts back instead (userid -1).
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace Services
@@ -23,6 +27,8 @@ namespace Services
             public string PLATFORM_ID = "0";
             public string DATA = string.Empty;
             public int ContinueCount;
+            public int AttendCount;
+            public DateTime AttendDate;
         }
 
         public class GameEvent
@@ -88,8 +94,17 @@ namespace Services
             if (!string.IsNullOrEmpty(data))
                 account.DATA = data;
 
+            int attendDays = AttendDays();
+            if (account.AttendDate != DateTime.Today && attendDays > 0)
+            {
+                account.AttendDate = DateTime.Today;
+                account.AttendCount = account.AttendCount % attendDays + 1;
+            }
+
             JObject save = Parse(account.DATA);
             JObject answer = new JObject();
+            answer["attendCount"] = account.AttendCount;
+            answer["attendRemainDays"] = Math.Max(0, attendDays - account.AttendCount);
             answer["ERROR"] = 0;
             answer["userid"] = account.USER_ID;
             answer["loginID"] = account.LoginID;
@@ -144,6 +159,19 @@ namespace Services
             }
             account.DATA = data;
             return new JObject { ["ERROR"] = 0, ["userid"] = account.USER_ID }.ToString();
+        }
+
+        // The attendance schedule is the game's attend sheet, a day a row: Attend.csv in env GAME_TABLE_DIR, else
+        // in the first data/tables above the current or the program's folder.
+        static int AttendDays()
+        {
+            string dir = Environment.GetEnvironmentVariable("GAME_TABLE_DIR");
+            foreach (string start in new string[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+                for (DirectoryInfo d = new DirectoryInfo(start); string.IsNullOrEmpty(dir) && d != null; d = d.Parent)
+                    if (File.Exists(Path.Combine(d.FullName, "data", "tables", "Attend.csv")))
+                        dir = Path.Combine(d.FullName, "data", "tables");
+            string path = Path.Combine(dir ?? string.Empty, "Attend.csv");
+            return File.Exists(path) ? File.ReadLines(path).Skip(1).Count(l => l.Trim().Length > 0) : 0;
         }
 
         static JObject Parse(string data)
