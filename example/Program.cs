@@ -3,6 +3,7 @@
 //   tap <GameObject> <method> [args...]   key <KeyCode>   wait <seconds>   screen
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -11,6 +12,9 @@ static class Program
 {
     internal static void Main()
     {
+        // The promotion server's stand-in: the shipped data/www, unless the setting names another folder.
+        if (Environment.GetEnvironmentVariable("UNITY_WWW_OFFLINE_DIR") == null)
+            Environment.SetEnvironmentVariable("UNITY_WWW_OFFLINE_DIR", Path.Combine(GameDefine.TableFolder, "..", "www"));
         Scenes.Register();
         EngineHost.LoadScene(Scenes.Title);
         EngineHost.Frame();

@@ -130,7 +130,7 @@ static class Scenes
         character.m_MessageCountLabel = Label("MessageCount", ui.m_Lobby_CharSkillTrea);
         character.m_UpgradeMark = Go("UpgradeMark", ui.m_Lobby_CharSkillTrea, false);
 
-        // stage map and the game store
+        // stage map, and the game stores that the lobby holds
         ui.m_Lobby_WorldMap = Screen("Lobby_WorldMap", root);
         ui.m_Lobby_WorldMap.AddComponent<SelectBGMPlayer>();
         UIWorldMap map = ui.m_Lobby_WorldMap.AddComponent<UIWorldMap>();
@@ -138,7 +138,7 @@ static class Scenes
         map.m_StaminaCountLabel = Label("Stamina", ui.m_Lobby_WorldMap);
         map.m_StaminaTimeLabel = Label("StaminaTime", ui.m_Lobby_WorldMap);
 
-        ui.m_Lobby_GameStore = Screen("Lobby_GameStore", root);
+        ui.m_Lobby_GameStore = Screen("Lobby_GameStore", ui.m_Lobby);
         StoreItem store = ui.m_Lobby_GameStore.AddComponent<StoreItem>();
         store.m_CountLabel = Label("Count", ui.m_Lobby_GameStore);
         store.m_TimeLabel = Label("Time", ui.m_Lobby_GameStore);
@@ -147,7 +147,7 @@ static class Scenes
         ui.m_Lobby_GameStore_StartButton = Add<UIButton>("Lobby_GameStore_StartButton", start);
         ui.m_labelLockStageInfo = Label("labelLockStageInfo", Go("LockStageInfo", ui.m_Lobby_GameStore, false));
 
-        ui.m_DailyDungeon = Screen("DailyDungeon", root);
+        ui.m_DailyDungeon = Screen("DailyDungeon", ui.m_Lobby);
         ui.m_uiDailyDungeon = ui.m_DailyDungeon.AddComponent<UI_DailyDungeon>();
 
         // screens opened from the lobby

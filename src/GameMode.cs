@@ -44,6 +44,8 @@ public abstract class GameMode
 
     public void EnterGame(int a_nMapIndex)
     {
+        PayEntry(a_nMapIndex);
+
         // GetStageInfoList가 맵 인덱스로 이 게임의 행들을 이미 골라 두었다: 첫 행부터 시작한다.
         StartRound(m_listRound[0]);
 
@@ -211,6 +213,9 @@ public abstract class GameMode
     {
         return m_listRound.IndexOf(m_CurRound);
     }
+
+    // 입장료: 모드마다 스태미나나 입장권을 쓴다.
+    protected abstract void PayEntry(int a_nMapIndex);
 
     protected abstract void RoundClear();
 

@@ -3,6 +3,11 @@
 /// </summary>
 public class GameMode_Adventure : GameMode
 {
+    protected override void PayEntry(int a_nMapIndex)
+    {
+        PlayerInfo.Instance.ConsumeStamina(a_nMapIndex);
+    }
+
     protected override void RoundClear()
     {
         m_refGameManager.GameEnd(true);

@@ -6,6 +6,11 @@ using UnityEngine;
 /// </summary>
 public class GameMode_Survival : GameMode
 {
+    protected override void PayEntry(int a_nMapIndex)
+    {
+        PlayerInfo.Instance.ConsumeSurvivalTicket();
+    }
+
     protected override void RoundClear()
     {
         CurrentStage.wave++;

@@ -3,6 +3,11 @@
 /// </summary>
 public class GameMode_WeekDay : GameMode
 {
+    protected override void PayEntry(int a_nMapIndex)
+    {
+        PlayerInfo.Instance.ConsumeDailyDungeonTicket();
+    }
+
     protected override void RoundClear()
     {
         int nNext = GetRoundPosition() + 1;

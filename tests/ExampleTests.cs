@@ -28,4 +28,34 @@ public class ExampleTests
         Assert.DoesNotContain("LoginUI", screens[5]);
         Assert.DoesNotContain("error", output.ToString());
     }
+
+    // The title's terms of use (Korean phones) and, once agreed, the promotion banner opening the store.
+    [Fact]
+    public void AgreedTermsShowThePromotionThatOpensTheStore()
+    {
+        Environment.SetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE", "Korean");
+        try
+        {
+            TestHost.Boot();
+            UnityEngine.EngineHost.Run(2.3f);
+            Assert.Contains("TermOfUse", TestHost.Screen());
+            TestHost.Tap("SplashManager", "AgreeLeft");
+            TestHost.Tap("SplashManager", "AgreeRight");
+            TestHost.Tap("Popup", "OnOk");
+            UnityEngine.EngineHost.Run(2f);
+            Assert.True(PlayerInfo.Instance.m_bTermsOfUseAgreed);
+            Assert.DoesNotContain("TermOfUse", TestHost.Screen());
+            Assert.Contains("CrossTexture", TestHost.Screen());
+            Assert.DoesNotContain("LoginUI", TestHost.Screen());
+
+            StringWriter output = new StringWriter();
+            TextWriter oldOut = Console.Out;
+            Console.SetOut(output);
+            try { TestHost.Tap("SplashManager", "OnClickCrossPromotion"); }
+            finally { Console.SetOut(oldOut); }
+            Assert.Contains("[OpenURL] http://play.google.com/store/apps/details?id=com.example.boxing", output.ToString());
+            Assert.Contains("LoginUI", TestHost.Screen());
+        }
+        finally { Environment.SetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE", null); }
+    }
 }

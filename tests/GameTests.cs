@@ -73,7 +73,7 @@ public class GameTests
         Assert.Empty(CurrentStage.m_ClearedStages);
     }
 
-    // Issue 5: each store type's game starts, runs, and ends lost when its time runs out.
+    // Issue 5: each store type's game takes its entry cost, starts, runs, and ends lost when its time runs out.
     [Theory]
     [InlineData("SetStoreType_Stage", GameData.eGameMode.Adventure, "UIResult")]
     [InlineData("SetStoreType_Survival2", GameData.eGameMode.Survival, "InfinityResult")]
@@ -83,6 +83,9 @@ public class GameTests
         StartFromStore(storeType);
         Assert.Equal(mode, Game.m_eGameMode);
         Assert.Equal(State.Run, Game.m_cGameMode.m_eState);
+        PlayerInfo info = PlayerInfo.Instance;
+        Assert.True(info.m_Stamina + info.m_SurvivalTicket + info.m_DailyDungeonTicket
+            < OffLineDefaultValue.Stamina + OffLineDefaultValue.SurvivalTicket + OffLineDefaultValue.DailyDungeonTicket);
         Assert.True(Shown("InGame_HUD"));
 
         EngineHost.Run(Game.m_cGameMode.remainTime + 1f);
