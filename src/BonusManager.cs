@@ -1,6 +1,6 @@
 /// <summary>
-/// The survival bonus round: the survival mode sets IsActive while it runs, and the music plays the
-/// bonus track for it.
+/// Whether the survival bonus game is running, for which the music plays the bonus track. The bonus
+/// game itself is not part of these scripts, so nothing here turns it on.
 /// </summary>
 public static class BonusManager
 {

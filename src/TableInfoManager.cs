@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// Holds every table. Load builds the tables the first time and resets them after that, then loads
@@ -83,5 +84,8 @@ public class TableInfoManager
 
         foreach (ITable table in m_listTable)
             table.Load();
+
+        if (IsLoaded)
+            Debug.Log("Tables loaded from " + GameDefine.TableFolder);
     }
 }

@@ -22,6 +22,7 @@ public class ExampleTests
         Assert.Contains("Logo1", screens[1]);
         Assert.Contains("TitleName", screens[2]);
         Assert.Contains("LoginUI", screens[3]);
+        Assert.Contains("Tables loaded from", screens[3]);
         Assert.Contains("login: account 1", screens[3]);
         Assert.Contains("Training Center", screens[4]);
         Assert.Contains("Money: 0", screens[5]);
