@@ -1,9 +1,6 @@
 /// <summary>
-/// 한 번의 타격: UIManager.CreateUIDamage가 받는 값들.
+/// 한 번의 타격: GameManager.AddEnemyKillCount/AddEnemyHitCount가 받는다. 어느 쪽도 그 멤버를 쓰지 않는다.
 /// </summary>
 public class BaseDamage
 {
-    public float m_fDamage;
-    public InGameDefine.eDamageSource m_eSource;
-    public bool m_bCritical;
 }

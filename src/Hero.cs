@@ -8,7 +8,6 @@ public class Hero : Character
 {
     public CCharacter m_refData;
     public CharacterStatus m_Stat = new CharacterStatus();
-    public GameMode m_refGameMode;
     public AniController m_AniController;
 
     // 마지막으로 스킬을 쓴 방향
@@ -33,7 +32,6 @@ public class Hero : Character
         m_refData = a_refData;
         // 받은 능력치는 PlayerInfo나 캐릭터의 것이므로 복사해 쓴다.
         m_Stat.Copy(a_Stat);
-        m_refGameMode = a_refGameMode;
 
         m_nLife = m_Stat.hp;
         SetHeroColor(true);

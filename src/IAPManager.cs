@@ -46,7 +46,7 @@ public class IAPManager : MonoBehaviour
             yield return null;
 
         ShopInfoTable shop = TableInfoManager.m_ShopInfoTable;
-        foreach (ShopInfo info in shop.m_CashShopInfo.ToArray())
+        foreach (ShopInfo info in shop.m_CashShopInfo)
         {
             BillingProduct product = Billing.Register(info.productID, (decimal)info.priceUs);
 

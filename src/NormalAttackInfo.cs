@@ -5,6 +5,4 @@ public class NormalAttackInfo
 {
     public int itemID;
     public int comboIndex;
-    public string aniName;      // animation played for the hit
-    public float damageRate;    // 1 = the character's atk
 }

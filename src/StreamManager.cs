@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// 현재 스테이지의 흐름: 나와 있는 적들. 라운드가 끝나면 Clear로 모두 걷어낸다.
+/// 현재 스테이지의 흐름: 나와 있는 적들. 게임이 끝나면 Clear로 모두 걷어낸다.
 /// </summary>
 public class StreamManager : MonoBehaviour
 {

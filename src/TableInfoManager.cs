@@ -21,7 +21,6 @@ public class TableInfoManager
     public Dictionary<DataGID.GoogleID, bool> m_DicLoadComplete = new Dictionary<DataGID.GoogleID, bool>();
 
     public static ConfigTable m_ConfigTable;
-    public static LocalizationTable m_LocalizationTable;
     public static LevelInfoTable m_LevelInfoTable;
     public static SkillInfoTable m_SkillInfoTable;
     public static StageInfoTable m_StageInfoTable;
@@ -30,7 +29,6 @@ public class TableInfoManager
     public static AttendInfoTable m_AttendInfoTable;
     public static CharacterPriceInfoTable m_CharacterPriceInfoTable;
     public static CouponInfoTable m_CouponInfoTable;
-    public static RankingInfoTable m_RankingInfoTable;
     public static DailyMissionInfoTable m_DailyMissionInfoTable;
     public static ItemInfoTable m_ItemInfoTable;
     public static EquipInfoTable m_EquipInfotable;
@@ -59,7 +57,7 @@ public class TableInfoManager
         if (m_listTable.Count == 0)
         {
             m_listTable.Add(m_ConfigTable = new ConfigTable());
-            m_listTable.Add(m_LocalizationTable = new LocalizationTable());
+            m_listTable.Add(new LocalizationTable());
             m_listTable.Add(m_LevelInfoTable = new LevelInfoTable());
             m_listTable.Add(m_ItemInfoTable = new ItemInfoTable());
             m_listTable.Add(m_EquipInfotable = new EquipInfoTable());
@@ -70,7 +68,7 @@ public class TableInfoManager
             m_listTable.Add(m_AttendInfoTable = new AttendInfoTable());
             m_listTable.Add(m_CharacterPriceInfoTable = new CharacterPriceInfoTable());
             m_listTable.Add(m_CouponInfoTable = new CouponInfoTable());
-            m_listTable.Add(m_RankingInfoTable = new RankingInfoTable());
+            m_listTable.Add(new RankingInfoTable());
             m_listTable.Add(m_DailyMissionInfoTable = new DailyMissionInfoTable());
             // loads itself on construction
             m_RestrictNameTable = new RestrictNameTable();

@@ -9,9 +9,6 @@ public class UIEffect : MonoBehaviour
 
     public UILabel m_ComboLabel;
     public UILabel m_HitCountLabel;
-    // 처치로 콤보가 오를 때 재생 (없어도 된다)
-    public Animation m_ComboAnimation;
-    public string m_strComboAni;
 
     void Awake()
     {
@@ -23,9 +20,6 @@ public class UIEffect : MonoBehaviour
         // 콤보가 끊기면 감춘다.
         m_ComboLabel.gameObject.SetActive(a_nCombo > 0);
         m_ComboLabel.text = a_nCombo.ToString();
-
-        if (a_bKill && a_nCombo > 0 && m_ComboAnimation != null)
-            m_ComboAnimation.Play(m_strComboAni);
     }
 
     public void SetHitCountProgress(int a_nHitCount)

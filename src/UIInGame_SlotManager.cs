@@ -19,8 +19,6 @@ public class UIInGame_SlotManager : MonoBehaviour
     public void SetUIInSlot()
     {
         CCharacter character = GameManager.Instance.m_Hero.m_refData;
-        if (character == null)
-            character = PlayerInfo.Instance.m_NowCharacter;
 
         m_listSkill.Clear();
         foreach (CSkill skill in character.arrSkill)

@@ -15,7 +15,6 @@ public class UI_SkillStore : MonoBehaviour
 
     public GameObject m_MystiqueTab;
     public GameObject m_ArtifactTab;
-    public eSelectType m_eSelectType;
 
     void Awake()
     {
@@ -24,7 +23,6 @@ public class UI_SkillStore : MonoBehaviour
 
     public void SetInit(eSelectType a_eType)
     {
-        m_eSelectType = a_eType;
         m_MystiqueTab.SetActive(a_eType == eSelectType.Mystique);
         m_ArtifactTab.SetActive(a_eType == eSelectType.Artifact);
     }

@@ -14,17 +14,15 @@ using LitJson;
 public class WWWData
 {
     string m_Text;
-    byte[] m_Bytes;
 
     public WWWData(string a_Text)
     {
         m_Text = a_Text;
-        m_Bytes = Encoding.UTF8.GetBytes(a_Text);
     }
 
     public byte[] Bytes
     {
-        get { return m_Bytes; }
+        get { return Encoding.UTF8.GetBytes(m_Text); }
     }
 
     /// <summary>

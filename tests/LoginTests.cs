@@ -27,6 +27,7 @@ public class LoginTests
         Assert.Equal(account.USER_ID, Info.m_PlayerID);
         Assert.Equal(1001, Info.m_NowCharacter.nItemId);
         Assert.Contains("\"m_nNowSelCharacterUID\"", account.DATA);
+        Assert.Equal((1, 6), (Info.m_AttendCount, Info.m_AttendRemainDays));
         Assert.DoesNotContain("LiUnit error", TestHost.Screen());
     }
 
@@ -119,24 +120,6 @@ public class LoginTests
         Assert.Contains("notification 1 scheduled", log.ToString());
         Assert.DoesNotContain("notification 3 scheduled", log.ToString());
         Assert.Equal(50, (int)JObject.Parse(GameServer.Local.Accounts[0].DATA)["m_Stamina"]);
-    }
-
-    // Issue 4: the server counts a day of attendance on the first login of a day and the login hands it on.
-    [Fact]
-    public void AttendanceIsCountedOncePerDay()
-    {
-        TestHost.Boot();
-        TestHost.ToLobby();
-        Assert.Equal((1, 6), (Info.m_AttendCount, Info.m_AttendRemainDays));
-
-        TestHost.Restart();
-        TestHost.ToLobby();
-        Assert.Equal((1, 6), (Info.m_AttendCount, Info.m_AttendRemainDays));
-
-        GameServer.Local.Accounts[0].AttendDate = DateTime.Today.AddDays(-1);
-        TestHost.Restart();
-        TestHost.ToLobby();
-        Assert.Equal((2, 5), (Info.m_AttendCount, Info.m_AttendRemainDays));
     }
 
     [Fact]

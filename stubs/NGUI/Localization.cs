@@ -26,16 +26,13 @@ public static class Localization
         get { return s_language != null && s_languages.Contains(s_language) ? s_language : (s_languages.Count > 0 ? s_languages[0] : null); }
     }
 
-    public static bool LoadCSV(byte[] bytes, bool merge = false)
+    public static bool LoadCSV(byte[] bytes)
     {
         List<List<string>> rows = ParseCsv(Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'));
         if (rows.Count == 0 || rows[0].Count < 2 || rows[0][0] != "KEY")
             return false;
-        if (!merge)
-        {
-            s_languages.Clear();
-            s_texts.Clear();
-        }
+        s_languages.Clear();
+        s_texts.Clear();
         List<string> header = rows[0];
         for (int c = 1; c < header.Count; c++)
             if (!s_languages.Contains(header[c]))

@@ -26,7 +26,6 @@ namespace Services
             public string Password;
             public string PLATFORM_ID = "0";
             public string DATA = string.Empty;
-            public int ContinueCount;
             public int AttendCount;
             public DateTime AttendDate;
         }
@@ -132,7 +131,6 @@ namespace Services
             long cash = (long?)Parse(account.DATA)["m_Cash"] ?? 0;
             if (cash < price)
                 return Error(4, "Not enough gems.");
-            account.ContinueCount++;
             return new JObject { ["ERROR"] = 0 }.ToString();
         }
 

@@ -10,16 +10,10 @@ namespace UnityEngine
 
         public IReadOnlyList<string> Played { get { return m_played; } }
 
-        // Playing one clip stops the one before.
         public bool Play(string animation)
         {
             m_played.Add(animation);
             return true;
-        }
-
-        public bool IsPlaying(string name)
-        {
-            return m_played.Count > 0 && m_played[m_played.Count - 1] == name;
         }
     }
 

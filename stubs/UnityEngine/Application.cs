@@ -9,23 +9,20 @@ namespace UnityEngine
     {
         OSXEditor = 0,
         WindowsEditor = 7,
-        IPhonePlayer = 8,
         Android = 11,
     }
 
     public enum SystemLanguage
     {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
-        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown,
+        English = 10,
+        Korean = 23,
+        Unknown = 42,
     }
 
     public enum NetworkReachability
     {
-        NotReachable,
-        ReachableViaCarrierDataNetwork,
-        ReachableViaLocalAreaNetwork,
+        NotReachable = 0,
+        ReachableViaLocalAreaNetwork = 2,
     }
 
     public static class Application

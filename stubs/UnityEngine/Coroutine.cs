@@ -1,5 +1,5 @@
 // Stand-in for Unity's coroutine types: YieldInstruction, Coroutine, WaitForSeconds (scaled time),
-// WaitForFixedUpdate, AsyncOperation (always done: nothing loads in the background here).
+// WaitForFixedUpdate, AsyncOperation (nothing loads in the background here).
 using System;
 using System.Collections;
 
@@ -25,8 +25,6 @@ namespace UnityEngine
 
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
     }
 
     public sealed class Coroutine : YieldInstruction

@@ -1,26 +1,18 @@
-// Stand-in for UnityEngine.Input and KeyCode: keys pressed by the host (EngineHost.PressKey) count as pressed
-// and released during the next frame.
+// Stand-in for UnityEngine.Input and KeyCode: keys pressed by the host (EngineHost.PressKey) count as released
+// during the next frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
-        Return = 13,
         Escape = 27,
-        Space = 32,
     }
 
     public static class Input
     {
         static HashSet<KeyCode> s_next = new HashSet<KeyCode>();
         static HashSet<KeyCode> s_frame = new HashSet<KeyCode>();
-
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return s_frame.Contains(key);
-        }
 
         public static bool GetKeyUp(KeyCode key)
         {

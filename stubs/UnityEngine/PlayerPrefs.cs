@@ -45,12 +45,6 @@ namespace UnityEngine
             return v == null ? defaultValue : (int)v;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            JToken v = Value(key, JTokenType.Float);
-            return v == null ? defaultValue : (float)v;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             JToken v = Value(key, JTokenType.String);
@@ -58,18 +52,11 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, new JValue(value)); }
-        public static void SetFloat(string key, float value) { Set(key, new JValue(value)); }
         public static void SetString(string key, string value) { Set(key, new JValue(value ?? "")); }
 
         public static bool HasKey(string key)
         {
             return Data[key] != null;
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Data.Remove(key);
-            Save();
         }
 
         public static void DeleteAll()

@@ -4,21 +4,15 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width { get; private set; } = 1920;
-        public static int height { get; private set; } = 1080;
-        public static bool fullScreen { get; private set; } = true;
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = width;
-            Screen.height = height;
-            fullScreen = fullscreen;
         }
 
         internal static void Reset()
         {
             width = 1920;
-            height = 1080;
-            fullScreen = true;
         }
     }
 }

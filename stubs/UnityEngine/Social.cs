@@ -22,7 +22,6 @@ namespace UnityEngine.SocialPlatforms
 
     public interface IScore
     {
-        string leaderboardID { get; }
         string userID { get; }
         long value { get; }
         int rank { get; }
@@ -52,7 +51,6 @@ namespace UnityEngine
 
         sealed class Score : IScore
         {
-            public string leaderboardID { get; set; }
             public string userID { get; set; }
             public long value { get; set; }
             public int rank { get; set; }
@@ -94,7 +92,7 @@ namespace UnityEngine
             IScore[] result = new IScore[0];
             if (s_boards.TryGetValue(leaderboardID, out scores))
                 result = scores.OrderByDescending(p => p.Value)
-                    .Select((p, i) => (IScore)new Score { leaderboardID = leaderboardID, userID = p.Key, value = p.Value, rank = i + 1 })
+                    .Select((p, i) => (IScore)new Score { userID = p.Key, value = p.Value, rank = i + 1 })
                     .ToArray();
             if (callback != null)
                 callback(result);
@@ -103,12 +101,6 @@ namespace UnityEngine
         public static void ShowAchievementsUI()
         {
             Console.WriteLine("[Social] achievements: " + string.Join(", ", s_achievements.Select(p => p.Key + " " + p.Value + "%")));
-        }
-
-        public static void ShowLeaderboardUI()
-        {
-            Console.WriteLine("[Social] leaderboards: " + string.Join(", ", s_boards.Select(b => b.Key + " "
-                + string.Join("/", b.Value.OrderByDescending(p => p.Value).Select(p => p.Key + "=" + p.Value)))));
         }
 
         internal static void Reset()
