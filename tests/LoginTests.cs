@@ -165,4 +165,28 @@ public class LoginTests
         Assert.Contains(5, Info.m_Achievement_TakeRewardList);
         Assert.Single(Info.LocalMessageList.localMessage, m => m.itemID == 51 && m.amount == 10);
     }
+
+    // Issue 4: the server's running events and the day's missions come with the login; only those missions count.
+    [Fact]
+    public void ServerEventsAndMissionsComeWithTheLogin()
+    {
+        TestHost.Boot();
+        GameServer.Local.GameEvents.Add(new GameServer.GameEvent { type = (int)eGameEventType.MiniGameRewardUp,
+            startDate = DateTime.Now.AddDays(-1), endDate = DateTime.Now.AddDays(1) });
+        GameServer.Local.DailyMissions = new[] { 3 };
+        try
+        {
+            TestHost.ToLobby();
+            Assert.True(UIManager.Instance.MiniGameEventCheck(eGameEventType.MiniGameRewardUp));
+            GameManager.Instance.m_eGameMode = GameData.eGameMode.Adventure;
+            MissionManager.Instance.CheckOutGameMission(MissionManager.eMissionType2.Try, null);
+            Assert.False(Info.m_MissionInfos.ContainsKey(1));
+
+            GameServer.Local.GameEvents[0].endDate = DateTime.Now.AddDays(-1);
+            TestHost.Restart();
+            TestHost.ToLobby();
+            Assert.False(UIManager.Instance.MiniGameEventCheck(eGameEventType.MiniGameRewardUp));
+        }
+        finally { MissionManager.Instance.SetMissionNum(null); }
+    }
 }
