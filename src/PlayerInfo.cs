@@ -1926,7 +1926,7 @@ public class PlayerInfo
 			iPerfect = 1;
 		}
 
-		if(GameManager.Instance.m_bGameWin == true)
+		if(GameManager.Instance.m_bGameWin == true && GameManager.Instance.IsAdventure)
 		{
 			AddClearedStage(CurrentStage.wave, RewardManager.Instance.CurrentStarStatus, RewardManager.Instance.RewardScore, iPerfect);
 		}

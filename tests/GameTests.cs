@@ -96,7 +96,7 @@ public class GameTests
         Assert.Empty(CurrentStage.m_ClearedStages);
     }
 
-    // Kills reach the round's TotalCount: the stage is won, paid and recorded; a daily dungeon and survival go on to the next round.
+    // Kills reach the round's TotalCount: the stage is won, paid and recorded; a daily dungeon and survival go on to the next round, and a won dungeon is no stage.
     [Fact]
     public void EnoughKillsWinTheStageAndRecordItCleared()
     {
@@ -125,6 +125,12 @@ public class GameTests
             Assert.Equal(0, Game.m_nKillCount);
         }
         Assert.Equal(20002, CurrentStage.wave);
+
+        StartFromStore("SetStoreType_DailyDungeon");
+        for (int i = 0; i < 500 && Game.m_IsGameStart; ++i)
+            Game.AddEnemyKillCount(NewEnemy());
+        Assert.True(Game.m_bGameWin);
+        Assert.Empty(CurrentStage.m_ClearedStages);
     }
 
     // Hits, misses and the hero being hit: the combo, hit progress and the reward flags.
