@@ -116,7 +116,7 @@ public class ScreenTests
         Assert.True(EngineHost.QuitRequested);
     }
 
-    // Issue 6: Esc closes the screen opened last, then the one below it.
+    // Esc closes the screen opened last, then the one below it; closing all screens but the last, then all.
     [Fact]
     public void EscClosesTheTopScreen()
     {
@@ -134,6 +134,16 @@ public class ScreenTests
         s = TestHost.Screen();
         Assert.DoesNotContain("CashStore", s);
         Assert.DoesNotContain("EXIT_Popup", s);
+
+        string[] panels = { "PanelShopItem", "PanelFriend", "PanelMission", "PanelCharacter" };
+        foreach (string button in new[] { "OnSkillDrawButtonClick", "OnFriendButtonClick", "OnMissionButtonClick", "OnCharacterButtonClick" })
+            TestHost.Tap("UIManager", button);
+        TestHost.Tap("UIManager", "FromOptionBackToLobby");
+        s = TestHost.Screen();
+        Assert.All(panels[..3], p => Assert.DoesNotContain(p + "Close", s));
+        Assert.Contains("PanelCharacterClose", s);
+        TestHost.Tap("UIManager", "BackToLobby");
+        Assert.All(panels, p => Assert.DoesNotContain(p + "Close", TestHost.Screen()));
     }
 
     // Issue 6: a watched free-gem ad grants gems and starts the cooldown; a skipped one grants nothing.
