@@ -44,7 +44,18 @@ public abstract class GameMode
 
     public void EnterGame(int a_nMapIndex)
     {
-        PayEntry(a_nMapIndex);
+        // 입장료를 내지 못하면 게임은 시작되지 않고 아무것도 쓰지 않는다. 결과 화면의 다시하기나
+        // 다음 스테이지였으면 로비로 돌아간다.
+        if (!PayEntry(a_nMapIndex))
+        {
+            m_refGameManager.m_cGameMode = null;
+            if (!UIManager.Instance.m_Lobby.activeSelf)
+                UIManager.Instance.Result_OK();
+            return;
+        }
+        StoreItemManager.Instance.UseStartItem();
+        // 다시하기와 다음 스테이지는 방금 들어간 모드로 시작한다.
+        CurrentStage.m_eGameMode = m_refGameManager.m_eGameMode;
 
         // GetStageInfoList가 맵 인덱스로 이 게임의 행들을 이미 골라 두었다: 첫 행부터 시작한다.
         StartRound(m_listRound[0]);
@@ -214,8 +225,8 @@ public abstract class GameMode
         return m_listRound.IndexOf(m_CurRound);
     }
 
-    // 입장료: 모드마다 스태미나나 입장권을 쓴다.
-    protected abstract void PayEntry(int a_nMapIndex);
+    // 입장료: 모드마다 스태미나나 입장권을 쓴다. 모자라면 false.
+    protected abstract bool PayEntry(int a_nMapIndex);
 
     protected abstract void RoundClear();
 

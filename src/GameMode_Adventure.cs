@@ -3,9 +3,9 @@
 /// </summary>
 public class GameMode_Adventure : GameMode
 {
-    protected override void PayEntry(int a_nMapIndex)
+    protected override bool PayEntry(int a_nMapIndex)
     {
-        PlayerInfo.Instance.ConsumeStamina(a_nMapIndex);
+        return PlayerInfo.Instance.ConsumeStamina(a_nMapIndex);
     }
 
     protected override void RoundClear()

@@ -6,9 +6,9 @@ using UnityEngine;
 /// </summary>
 public class GameMode_Survival : GameMode
 {
-    protected override void PayEntry(int a_nMapIndex)
+    protected override bool PayEntry(int a_nMapIndex)
     {
-        PlayerInfo.Instance.ConsumeSurvivalTicket();
+        return PlayerInfo.Instance.ConsumeSurvivalTicket();
     }
 
     protected override void RoundClear()

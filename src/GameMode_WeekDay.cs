@@ -3,9 +3,9 @@
 /// </summary>
 public class GameMode_WeekDay : GameMode
 {
-    protected override void PayEntry(int a_nMapIndex)
+    protected override bool PayEntry(int a_nMapIndex)
     {
-        PlayerInfo.Instance.ConsumeDailyDungeonTicket();
+        return PlayerInfo.Instance.ConsumeDailyDungeonTicket();
     }
 
     protected override void RoundClear()

@@ -1,11 +1,12 @@
 using System;
+using System.Collections.Generic;
 using GameData;
 
 /// <summary>
 /// Start items: booster items (PlayerInfo.m_BoosterItemInventory, the enum values being their
 /// instant item ids) that raise the hero's stats for one adventure stage. At the game's start each
-/// kind the player holds is used up once, and its value (config "startItem" + the kind's name) is
-/// what the stage's stats gain.
+/// kind the player holds gives its value (config "startItem" + the kind's name) to the stage's stats,
+/// and one of it is used up when the stage's entry is paid.
 /// </summary>
 public class StoreItemManager
 {
@@ -29,30 +30,35 @@ public class StoreItemManager
 
     // What each kind adds in the game being started; 0 when none was used.
     float[] m_arrValue = new float[Enum.GetValues(typeof(eItemType)).Length + 1];
+    List<BoosterItemInfo> m_listUsed = new List<BoosterItemInfo>();
 
     public void CheckStartItem()
     {
         Array.Clear(m_arrValue, 0, m_arrValue.Length);
+        m_listUsed.Clear();
 
         // Only adventure stages take start items (PlayerInfo.SettingCharacterData).
         if (GameManager.Instance.m_eGameMode != eGameMode.Adventure)
             return;
 
-        PlayerInfo info = PlayerInfo.Instance;
-        bool bUsed = false;
         foreach (eItemType type in Enum.GetValues(typeof(eItemType)))
         {
-            BoosterItemInfo item = info.m_BoosterItemInventory.Find((BoosterItemInfo b) => b.instantItemID == (int)type && b.amount > 0);
+            BoosterItemInfo item = PlayerInfo.Instance.m_BoosterItemInventory.Find((BoosterItemInfo b) => b.instantItemID == (int)type && b.amount > 0);
             if (item == null)
                 continue;
 
-            --item.amount;
+            m_listUsed.Add(item);
             m_arrValue[(int)type] = TableInfoManager.m_ConfigTable.GetConfigData("startItem" + type);
-            bUsed = true;
         }
+    }
 
-        if (bUsed)
-            info.Save();
+    // The game's entry is paid: the start items that CheckStartItem found are used up.
+    public void UseStartItem()
+    {
+        foreach (BoosterItemInfo item in m_listUsed)
+            --item.amount;
+        if (m_listUsed.Count > 0)
+            PlayerInfo.Instance.Save();
     }
 
     public float GetItemValue(eItemType a_eType)

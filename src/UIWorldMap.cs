@@ -37,6 +37,7 @@ public class UIWorldMap : MonoBehaviour
     // stamina shop is offered); a locked one opens it with its unlock condition.
     public void OnClickStage(int a_nStage)
     {
+        CurrentStage.m_eGameMode = GameData.eGameMode.Adventure;
         PlayerInfo info = PlayerInfo.Instance;
         if (info.IsEnterable(a_nStage) == false)
         {

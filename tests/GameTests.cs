@@ -15,7 +15,7 @@ public class GameTests
         TestHost.Boot();
         TestHost.ToLobby();
         TestHost.Tap("UIManager", "SetStoreType_Stage");
-        TestHost.Tap("UIManager", "OpenShop", "true", "0", "0");
+        TestHost.Tap("Lobby_WorldMap", "OnClickStage", "0");
         TestHost.Tap("UIManager", "StageStart");
         EngineHost.Run(3f);
     }
@@ -94,6 +94,66 @@ public class GameTests
         Assert.False(Game.m_bGameWin);
         Assert.True(Shown(result));
         Assert.Empty(CurrentStage.m_ClearedStages);
+    }
+
+    // Retry plays the result's mode again: a daily dungeon takes a ticket, a stage stamina; Next plays the next stage; the stage store plays a stage.
+    [Fact]
+    public void RetryAndNextPlayTheModeOfTheResult()
+    {
+        StartFromStore("SetStoreType_DailyDungeon");
+        EngineHost.Run(Game.m_cGameMode.remainTime + 1f);
+        PlayerInfo info = PlayerInfo.Instance;
+        int tickets = info.m_DailyDungeonTicket, stamina = info.m_Stamina;
+        TestHost.Tap("UIManager", "RetryStageStart");
+        Assert.Equal(GameData.eGameMode.DailyDungeon, Game.m_eGameMode);
+        Assert.Equal((tickets - 1, stamina), (info.m_DailyDungeonTicket, info.m_Stamina));
+
+        TestHost.Tap("UIManager", "Quit_Game");
+        TestHost.Tap("UIManager", "SetStoreType_Stage");
+        TestHost.Tap("Lobby_WorldMap", "OnClickStage", "0");
+        TestHost.Tap("UIManager", "StageStart");
+        Assert.Equal(GameData.eGameMode.Adventure, Game.m_eGameMode);
+        foreach (string again in new[] { "RetryStageStart", "NextStageStart" })
+        {
+            EngineHost.Run(Game.m_cGameMode.remainTime + 1f);
+            tickets = info.m_DailyDungeonTicket;
+            TestHost.Tap("UIManager", again);
+            Assert.Equal(GameData.eGameMode.Adventure, Game.m_eGameMode);
+            Assert.Equal(tickets, info.m_DailyDungeonTicket);
+        }
+        Assert.Equal(1, Game.m_nMapIndex);
+    }
+
+    // An entry that can't be paid starts no game and takes nothing, start items included; the player is in the lobby.
+    [Fact]
+    public void ARefusedEntryStartsNoGameAndTakesNothing()
+    {
+        StartStage();
+        EngineHost.Run(Game.m_cGameMode.remainTime + 1f);
+        PlayerInfo info = PlayerInfo.Instance;
+        info.m_Stamina = 0;
+        info.AddBoosterItem((int)StoreItemManager.eItemType.HPUp, 1);
+        TestHost.Tap("UIManager", "RetryStageStart");
+        Assert.Null(Game.m_cGameMode);
+        Assert.True(Shown("Lobby"));
+        Assert.False(Shown("InGameUI"));
+        Assert.Equal(1, info.m_BoosterItemInventory[0].amount);
+
+        info.m_SurvivalTicket = info.m_DailyDungeonTicket = 0;
+        foreach (string store in new[] { "SetStoreType_Survival", "SetStoreType_DailyDungeon" })
+        {
+            TestHost.Tap("UIManager", store);
+            TestHost.Tap("UIManager", "UI_GameStart3");
+            EngineHost.Run(1f);
+            Assert.Null(Game.m_cGameMode);
+            Assert.False(Game.m_IsGameStart);
+            Assert.True(Shown("Lobby"));
+        }
+
+        info.m_Stamina = 100;
+        TestHost.Tap("UIManager", "StageStart");
+        Assert.True(Game.m_IsGameStart);
+        Assert.Equal(0, info.m_BoosterItemInventory[0].amount);
     }
 
     // Kills reach the round's TotalCount: the stage is won, paid and recorded; a daily dungeon and survival go on to the next round, and a won dungeon is no stage.
