@@ -25,7 +25,7 @@ public class UI_OPMainLobby_Character : MonoBehaviour
     {
         // Rewards of a game may have filled the mailbox or made a hero upgradable.
         PlayerInfo info = PlayerInfo.Instance;
-        m_MessageCountLabel.text = info.m_messageCount.ToString();
+        m_MessageCountLabel.text = info.LocalMessageList.localMessage.Count.ToString();
         m_UpgradeMark.SetActive(info.m_bCharacterCanUpgrade);
 
         // Back in the plain lobby the start buttons that the game store hid show again.

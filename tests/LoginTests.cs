@@ -31,7 +31,7 @@ public class LoginTests
         Assert.DoesNotContain("LiUnit error", TestHost.Screen());
     }
 
-    // Issue 4: a second run loads the same account, hero and wallet.
+    // A second run loads the same account, hero, wallet and mailbox; the lobby shows the mail count.
     [Fact]
     public void SecondRunLoadsTheSameHeroAndWallet()
     {
@@ -39,6 +39,7 @@ public class LoginTests
         TestHost.ToLobby();
         Info.AddCash(30);
         Info.AddMoney(70);
+        Info.SendLocalMessage(GameData.eLocalMessageType.CustomerService, 0, 1);
         int player = Info.m_PlayerID, hero = Info.m_nNowSelCharacterUID;
 
         TestHost.Restart();
@@ -49,6 +50,7 @@ public class LoginTests
         Assert.Equal(hero, Info.m_NowCharacter.nUID);
         Assert.Equal(30, Info.m_Cash);
         Assert.Equal(70, Info.m_Money);
+        Assert.Contains("MessageCount: 1", TestHost.Screen());
         Assert.Single(GameServer.Local.Accounts);
     }
 
