@@ -15,6 +15,9 @@ static class Program
         // The promotion server's stand-in: the shipped data/www, unless the setting names another folder.
         if (Environment.GetEnvironmentVariable("UNITY_WWW_OFFLINE_DIR") == null)
             Environment.SetEnvironmentVariable("UNITY_WWW_OFFLINE_DIR", Path.Combine(GameDefine.TableFolder, "..", "www"));
+        // The app's resources (NGUI's own Localization.csv): the shipped sheets, unless the setting names another folder.
+        if (Environment.GetEnvironmentVariable("UNITY_RESOURCES_DIR") == null)
+            Environment.SetEnvironmentVariable("UNITY_RESOURCES_DIR", GameDefine.TableFolder);
         Scenes.Register();
         EngineHost.LoadScene(Scenes.Title);
         EngineHost.Frame();

@@ -30,7 +30,7 @@ public class ExampleTests
         Assert.DoesNotContain("error", output.ToString());
     }
 
-    // The title's terms of use (Korean phones) and, once agreed, the promotion banner opening the store.
+    // The title's terms of use (Korean phones) with its localized popups and, once agreed, the promotion banner opening the store.
     [Fact]
     public void AgreedTermsShowThePromotionThatOpensTheStore()
     {
@@ -42,6 +42,7 @@ public class ExampleTests
             Assert.Contains("TermOfUse", TestHost.Screen());
             TestHost.Tap("SplashManager", "AgreeLeft");
             TestHost.Tap("SplashManager", "AgreeRight");
+            Assert.Contains("You agreed to receive notifications.", TestHost.Screen());
             TestHost.Tap("Popup", "OnOk");
             UnityEngine.EngineHost.Run(2f);
             Assert.True(PlayerInfo.Instance.m_bTermsOfUseAgreed);

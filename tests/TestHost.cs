@@ -20,6 +20,7 @@ static class TestHost
         EngineHost.Reset();
         GameDefine.TableFolder = Path.Combine(Repo, "data", "tables");
         Environment.SetEnvironmentVariable("GAME_TABLE_DIR", GameDefine.TableFolder);
+        Environment.SetEnvironmentVariable("UNITY_RESOURCES_DIR", GameDefine.TableFolder);
         Environment.SetEnvironmentVariable("UNITY_WWW_OFFLINE_DIR", Path.Combine(Repo, "data", "www"));
         Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json"));
         Services.GameServer.Local = new Services.GameServer();

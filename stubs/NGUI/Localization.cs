@@ -1,6 +1,9 @@
 // Stand-in for NGUI's Localization: a CSV sheet "KEY,<language>,<language>..." (quoted fields allowed) and the
-// selected language's texts.
+// selected language's texts. Until a sheet is loaded, the first use loads the app's own copy, Localization.csv
+// in its resources (env UNITY_RESOURCES_DIR).
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Text;
 
 public static class Localization
@@ -8,6 +11,7 @@ public static class Localization
     static readonly List<string> s_languages = new List<string>();
     static readonly Dictionary<string, Dictionary<string, string>> s_texts = new Dictionary<string, Dictionary<string, string>>();
     static string s_language;
+    static bool s_loaded;
 
     // The first language column until one is chosen. A choice is kept even before a sheet with that language
     // is loaded; until then texts come from the first column.
@@ -31,6 +35,7 @@ public static class Localization
         List<List<string>> rows = ParseCsv(Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'));
         if (rows.Count == 0 || rows[0].Count < 2 || rows[0][0] != "KEY")
             return false;
+        s_loaded = true;
         s_languages.Clear();
         s_texts.Clear();
         List<string> header = rows[0];
@@ -54,6 +59,7 @@ public static class Localization
     // The key itself when the sheet has no text for it.
     public static string Get(string key)
     {
+        LoadOwnFile();
         Dictionary<string, string> texts;
         string text;
         if (key != null && Column != null && s_texts.TryGetValue(key, out texts) && texts.TryGetValue(Column, out text))
@@ -63,7 +69,18 @@ public static class Localization
 
     public static bool Exists(string key)
     {
+        LoadOwnFile();
         return key != null && s_texts.ContainsKey(key);
+    }
+
+    static void LoadOwnFile()
+    {
+        if (s_loaded)
+            return;
+        s_loaded = true;
+        string path = Path.Combine(Environment.GetEnvironmentVariable("UNITY_RESOURCES_DIR") ?? string.Empty, "Localization.csv");
+        if (File.Exists(path))
+            LoadCSV(File.ReadAllBytes(path));
     }
 
     // Fields split at commas and line ends; a quoted field may hold both, and "" stands for a quote.
@@ -117,5 +134,6 @@ public static class Localization
         s_languages.Clear();
         s_texts.Clear();
         s_language = null;
+        s_loaded = false;
     }
 }
