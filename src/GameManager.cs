@@ -150,7 +150,9 @@ public class GameManager : MonoBehaviour
         Screen.SetResolution(Screen.width, Screen.width / 16 * 9, true);
 
         // Awake claims the singleton slot directly. An instance found or created earlier by the
-        // Instance getter is replaced by this one.
+        // Instance getter, or kept from an earlier load of this scene, is replaced by this one.
+        if (_instance != null && _instance != this)
+            Destroy(_instance.gameObject);
         _instance = this;
         // The manager survives scene loads, so all per-game counters must be reset through
         // GameInit rather than by reloading the scene.

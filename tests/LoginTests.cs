@@ -54,7 +54,7 @@ public class LoginTests
         Assert.Single(GameServer.Local.Accounts);
     }
 
-    // Issue 4: a forced sync reaches the server, and its answer (a platform's other account) is loaded.
+    // A forced sync reaches the server, and its answer (a platform's other account) is loaded; back in the lobby from the title, one GameManager quits.
     [Fact]
     public void ForceServerSyncReachesTheServerAndItsAnswerIsApplied()
     {
@@ -74,6 +74,14 @@ public class LoginTests
         Assert.Equal(40, Info.m_Cash);
         TestHost.Tap("Popup", "OnOk");
         Assert.NotNull(GameObject.Find("SplashManager"));
+
+        TestHost.ToLobby();
+        StringWriter log = new StringWriter();
+        TextWriter old = Console.Out;
+        Console.SetOut(log);
+        try { EngineHost.Quit(); }
+        finally { Console.SetOut(old); }
+        Assert.Single(log.ToString().Split('\n'), line => line.Contains("Application Quit"));
     }
 
     // Issue 4: a refused login (wrong password) goes back to the title.
