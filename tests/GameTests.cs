@@ -193,6 +193,32 @@ public class GameTests
         Assert.Empty(CurrentStage.m_ClearedStages);
     }
 
+    // Each daily mission of the sample sheet is done by play: stage tries, a stage's combo, survival and dungeon kills.
+    [Fact]
+    public void EachSampleDailyMissionIsDoneByPlay()
+    {
+        StartStage();
+        for (int i = 0; i < 25; ++i)
+            Game.AddEnemyKillCount(NewEnemy());
+        TestHost.Tap("UIManager", "NextStageStart");
+        for (int i = 0; i < 30; ++i)
+            Game.AddEnemyKillCount(NewEnemy());
+        TestHost.Tap("UIManager", "RetryStageStart");
+        TestHost.Tap("UIManager", "Quit_Game");
+        foreach (string store in new[] { "SetStoreType_Survival2", "SetStoreType_DailyDungeon" })
+        {
+            TestHost.Tap("UIManager", store);
+            TestHost.Tap("UIManager", "UI_GameStart3");
+            EngineHost.Run(3f);
+            for (int i = 0; i < 100 && Game.m_IsGameStart; ++i)
+                Game.AddEnemyKillCount(NewEnemy());
+            TestHost.Tap("UIManager", "Quit_Game");
+        }
+        PlayerInfo info = PlayerInfo.Instance;
+        Assert.All(TableInfoManager.m_DailyMissionInfoTable.m_DailyMissionTable, row => Assert.Equal(row.targetValue, info.m_MissionInfos[row.index]));
+        Assert.Equal(4, info.LocalMessageList.localMessage.Count(m => m.text == "~dailyMissionReward"));
+    }
+
     // Hits, misses and the hero being hit: the combo, hit progress and the reward flags.
     [Fact]
     public void HitsMissesAndHeroHitsSetTheComboAndTheRewardFlags()
