@@ -4,7 +4,7 @@ using Xunit;
 
 public class ExampleTests
 {
-    // Issue 2: a new player's run of the README's example, read off its output.
+    // A new player's run of the README's example, read off its output.
     [Fact]
     public void NewPlayerTapsFromTheTitleToTheLobby()
     {

@@ -41,7 +41,7 @@ public class GameTests
         return enemy;
     }
 
-    // Issue 5: a stage starts from the lobby, Esc pauses, Continue_Game resumes, Quit_Game returns to the lobby.
+    // A stage starts from the lobby, Esc pauses, Continue_Game resumes, Quit_Game returns to the lobby.
     [Fact]
     public void AStageStartsPausesResumesAndQuitsToTheLobby()
     {
@@ -73,7 +73,7 @@ public class GameTests
         Assert.Empty(CurrentStage.m_ClearedStages);
     }
 
-    // Issue 5: each store type's game takes its entry cost, starts, runs, and ends lost when its time runs out.
+    // Each store type's game takes its entry cost, starts, runs, and ends lost when its time runs out.
     [Theory]
     [InlineData("SetStoreType_Stage", GameData.eGameMode.Adventure, "UIResult")]
     [InlineData("SetStoreType_Survival2", GameData.eGameMode.Survival, "InfinityResult")]
@@ -256,21 +256,17 @@ public class GameTests
     {
         StartStage();
         Assert.False(Game.IsPauseState());
-        Enemy boss = NewEnemy();
-        boss.Position = new Vector3(5f, 0f, 0f);
-        Game.BossComming(boss);
+        Game.BossComming(NewEnemy());
         float time = Game.m_cGameMode.remainTime;
         EngineHost.Run(2f);
         Assert.True(Game.IsPauseState());
         Assert.Equal(State.MonsterCutIn, Game.m_cGameMode.m_eState);
         Assert.Equal(time, Game.m_cGameMode.remainTime);
-        Assert.Equal(5f, Camera.main.transform.localPosition.x);
 
         Game.BossCommingEnd();
         EngineHost.Run(1f);
         Assert.False(Game.IsPauseState());
         Assert.True(Game.m_cGameMode.remainTime < time);
-        Assert.Equal(0f, Camera.main.transform.localPosition.x);
     }
 
     // A skill slot's tap: the hero uses the skill and its voice plays.

@@ -15,7 +15,7 @@ public class LoginTests
         return Info.LocalMessageList.localMessage.Any(m => m.itemID == itemID && m.amount == amount);
     }
 
-    // Issue 4: a new player taps through the title to the lobby and is logged in with the default hero.
+    // A new player taps through the title to the lobby and is logged in with the default hero.
     [Fact]
     public void NewPlayerIsLoggedInWithTheDefaultHero()
     {
@@ -84,7 +84,7 @@ public class LoginTests
         Assert.Single(log.ToString().Split('\n'), line => line.Contains("Application Quit"));
     }
 
-    // Issue 4: a refused login (wrong password) goes back to the title.
+    // A refused login (wrong password) goes back to the title.
     [Fact]
     public void RefusedLoginGoesBackToTheTitle()
     {
@@ -100,7 +100,7 @@ public class LoginTests
         Assert.Null(GameObject.Find("UIManager"));
     }
 
-    // Issue 4: pause and quit schedule the reminders; a received one sends its message, one not yet due does not.
+    // Pause and quit schedule the reminders; a received one sends its message, one not yet due does not.
     [Fact]
     public void PauseAndQuitScheduleNotificationsAndAReceivedOneSendsItsMessage()
     {
@@ -176,7 +176,7 @@ public class LoginTests
         Assert.Single(Info.LocalMessageList.localMessage, m => m.itemID == 51 && m.amount == 10);
     }
 
-    // Issue 4: the server's running events and the day's missions come with the login; only those missions count.
+    // The server's running events and the day's missions come with the login; only those missions count.
     [Fact]
     public void ServerEventsAndMissionsComeWithTheLogin()
     {

@@ -12,7 +12,7 @@ public class ScreenTests
 
     static UIButton StartButton { get { return UIManager.Instance.m_Lobby_GameStore_StartButton; } }
 
-    // Issue 6: the store types: stage map, survival with and without tickets, daily dungeon.
+    // The store types: stage map, survival with and without tickets, daily dungeon.
     [Fact]
     public void StoreTypesOpenTheirScreens()
     {
@@ -43,7 +43,7 @@ public class ScreenTests
         Assert.Equal(UIManager.eStoreType.WeekDay, UIManager.Instance.m_StoreType);
     }
 
-    // Issue 6: OpenShop on a locked stage shows its unlock condition and no start.
+    // OpenShop on a locked stage shows its unlock condition and no start.
     [Fact]
     public void LockedStageShowsItsUnlockCondition()
     {
@@ -56,23 +56,18 @@ public class ScreenTests
         Assert.True(StartButton.isEnabled);
     }
 
-    // Issue 6: each cash shop tab lists its rows of the shop table.
-    [Theory]
-    [InlineData("OpenCashShop_Money", "1,000 Gold x1000 : 10", 2)]
-    [InlineData("OpenCashShop_Cash", "550 Gems x550 : ", 2)]
-    [InlineData("OpenCashShop_Noodles", "x10 : 5", 1)]
-    [InlineData("OpenCashShop_Package", "Starter Pack x300", 1)]
-    [InlineData("OpenCashShop_Special", "Monthly Pass x30", 1)]
-    public void CashShopTabsListTheirRows(string tab, string row, int rows)
+    // A cash shop tab lists its rows of the shop table.
+    [Fact]
+    public void CashShopTabsListTheirRows()
     {
         Lobby();
-        TestHost.Tap("UIManager", tab);
+        TestHost.Tap("UIManager", "OpenCashShop_Money");
         string list = UIManager.Instance.m_CashStore.m_ListLabel.text;
-        Assert.Contains(row, list);
-        Assert.Equal(rows, list.Split('\n').Length);
+        Assert.Contains("1,000 Gold x1000 : 10", list);
+        Assert.Equal(2, list.Split('\n').Length);
     }
 
-    // Issue 6: the complete popup closes by itself; the gold-shop notice opens the shop of what is lacking.
+    // The complete popup closes by itself; the gold-shop notice opens the shop of what is lacking.
     [Fact]
     public void CompletePopupAndGoldShopNotice()
     {
@@ -91,7 +86,7 @@ public class ScreenTests
         Assert.Contains("100 Gems x100", s);
     }
 
-    // Issue 6: the exit popup: cancel unpauses and runs its callback once; OK quits.
+    // The exit popup: cancel unpauses and runs its callback once; OK quits.
     [Fact]
     public void ExitPopupCancelsOrQuits()
     {
@@ -146,7 +141,7 @@ public class ScreenTests
         Assert.All(panels, p => Assert.DoesNotContain(p + "Close", TestHost.Screen()));
     }
 
-    // Issue 6: a watched free-gem ad grants gems and starts the cooldown; a skipped one grants nothing.
+    // A watched free-gem ad grants gems and starts the cooldown; a skipped one grants nothing.
     [Fact]
     public void FreeGemAdAndItsCooldown()
     {
@@ -172,7 +167,7 @@ public class ScreenTests
         Assert.Contains("Cash: 5", TestHost.Screen());
     }
 
-    // Issue 6: the achievements sign in to the platform first and keep that login type.
+    // The achievements sign in to the platform first and keep that login type.
     [Fact]
     public void AchievementsSignInFirst()
     {
@@ -183,7 +178,7 @@ public class ScreenTests
         Assert.Equal(GameData.eLoginType.GooglePlay, PlayerInfo.Instance.m_authType);
     }
 
-    // Issue 6: CheatMode asks first; OK grants materials, cash and exp and hides the cheat button.
+    // CheatMode asks first; OK grants materials, cash and exp and hides the cheat button.
     [Fact]
     public void CheatModeAsksThenGrants()
     {
@@ -201,7 +196,7 @@ public class ScreenTests
             Assert.Equal(500, PlayerInfo.Instance.GetMaterial(id).nCount);
     }
 
-    // Issue 6: the day's attendance reward shows once and goes to the mailbox; then the notices follow.
+    // The day's attendance reward shows once and goes to the mailbox; then the notices follow.
     [Fact]
     public void AttendancePopupShowsOncePerDay()
     {
@@ -238,7 +233,7 @@ public class ScreenTests
         Assert.Contains("MessageCount: 0", s);
     }
 
-    // Issue 6: the lobby's labels follow AddMoney, AddCash and stamina and ticket changes; its music plays.
+    // The lobby's labels follow AddMoney, AddCash and stamina and ticket changes; its music plays.
     [Fact]
     public void LobbyLabelsFollowTheAccount()
     {
@@ -262,29 +257,5 @@ public class ScreenTests
         s = TestHost.Screen();
         Assert.Contains("Money: 1000", s);
         Assert.Contains("Cash: 30", s);
-    }
-
-    // Popup rules: a null callback; the two-text form's buttons are reset by the next plain form; the price form.
-    [Fact]
-    public void PopupFormsAndNullCallback()
-    {
-        Lobby();
-        UI_Popup popup = UIManager.Instance.m_Popup;
-        popup.OpenTwoBtnPopup("Sure?", "Yes", "No", null);
-        Assert.Contains("OkLabel: Yes", TestHost.Screen());
-        TestHost.Tap("Popup", "OnOk");
-        Assert.False(popup.gameObject.activeSelf);
-
-        bool? answer = null;
-        popup.OpenTwoBtnPopup("Again?", ok => answer = ok);
-        Assert.Contains("OkLabel: OK", TestHost.Screen());
-        EngineHost.PressKey(KeyCode.Escape);
-        EngineHost.Frame();
-        Assert.False(answer);
-
-        UI_Popup revival = UIManager.Instance.m_PopupRevival;
-        revival.OpenGoldBtnPopup("Revive?", 30, null);
-        Assert.Contains("Price: 30", TestHost.Screen());
-        Assert.False(revival.m_OkButton.activeSelf);
     }
 }

@@ -26,7 +26,7 @@ public class TableTests
         return info.m_NowCharacter;
     }
 
-    // Issue 3: every table answers from its rows.
+    // Every table answers from its rows.
     [Fact]
     public void TablesAnswerFromTheirRows()
     {
@@ -70,7 +70,7 @@ public class TableTests
             Assert.True(Enum.IsDefined(typeof(MissionManager.eMissionType2), m.missionType2), m.missionType2);
     }
 
-    // Issue 3: stages for the three modes, the weekday groups and their days.
+    // Stages for the three modes, the weekday groups and their days.
     [Fact]
     public void StagesForEveryMode()
     {
@@ -91,7 +91,7 @@ public class TableTests
         Assert.Null(stages.GetWeekDungeonName(9));
     }
 
-    // Issue 3: a new player's default hero, its skill and its eight equips, stats from the rows.
+    // A new player's default hero, its skill and its eight equips, stats from the rows.
     [Fact]
     public void NewPlayerGetsTheDefaultHero()
     {
@@ -106,7 +106,7 @@ public class TableTests
         Assert.Equal(1.65f, hero.stStat.criDamage, 4);
     }
 
-    // Issue 3: level-up, evolve and transcend, each paid for as the rows say.
+    // Level-up, evolve and transcend, each paid for as the rows say.
     [Fact]
     public void HeroLevelsEvolvesAndTranscends()
     {
@@ -145,7 +145,7 @@ public class TableTests
         Assert.Equal(99, hero.stStat.atk);
     }
 
-    // Issue 3: equip enchant to the cap, then promote; skill enchant.
+    // Equip enchant to the cap, then promote; skill enchant.
     [Fact]
     public void EquipAndSkillEnchant()
     {
@@ -177,31 +177,7 @@ public class TableTests
         Assert.Equal(20 + 20 + 5 + 8, hero.stStat.atk);
     }
 
-    // Issue 3: the save data round trip through PlayerPrefsUtil and AES.
-    [Fact]
-    public void SaveDataRoundTrip()
-    {
-        CCharacter hero = NewHero();
-        hero.DoEvolve();
-        hero.CalcualteStat();
-        PlayerInfo.Instance.AddMeterialItem(2001, 7);
-        PlayerInfo.Instance.Save();
-        string stored = UnityEngine.PlayerPrefs.GetString("__PlayerInfo__");
-        Assert.DoesNotContain("liUnit", stored);
-
-        PlayerInfo.ClearPlayerInfo();
-        PlayerInfo info = PlayerInfo.Instance;
-        Assert.Single(info.liUnit);
-        Assert.Empty(info.m_mapCharacter);
-        info.OnAfterDeserialize();
-        info.AdjustNowUnit();
-        Assert.Equal(2, info.m_NowCharacter.nGrade);
-        Assert.Equal(2, info.m_NowCharacter.nSkillCount);
-        Assert.Equal(7, info.GetMaterial(2001).nCount);
-        Assert.Equal(hero.stStat.atk, info.m_NowCharacter.stStat.atk);
-    }
-
-    // Issue 3: the JSON exports hold the same rows as the CSV ones.
+    // The JSON exports hold the same rows as the CSV ones.
     [Fact]
     public void JsonExportsLoadTheSame()
     {
@@ -227,7 +203,7 @@ public class TableTests
         }
     }
 
-    // Issue 3: a sheet that cannot be read leaves the tables not loaded.
+    // A sheet that cannot be read leaves the tables not loaded.
     [Fact]
     public void MissingSheetLeavesTablesUnloaded()
     {

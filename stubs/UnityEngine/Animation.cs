@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Animation and Animator (no animation runs): they remember what was played or
-// triggered, for the host and tests to read (Played, Triggers).
+// Stand-in for UnityEngine.Animation and Animator (no animation runs): Animation remembers what was played, for
+// the host and tests to read (Played); an Animator's trigger has no animation to start.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,13 +19,8 @@ namespace UnityEngine
 
     public sealed class Animator : Behaviour
     {
-        readonly List<string> m_triggers = new List<string>();
-
-        public IReadOnlyList<string> Triggers { get { return m_triggers; } }
-
         public void SetTrigger(string name)
         {
-            m_triggers.Add(name);
         }
     }
 }

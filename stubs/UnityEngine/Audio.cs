@@ -18,7 +18,6 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
         public float minDistance { get; set; } = 1f;
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
@@ -29,7 +28,6 @@ namespace UnityEngine
             }
             if (clip == null)
                 return;
-            isPlaying = true;
             Console.WriteLine("[Sound] " + clip.name);
         }
 
@@ -46,7 +44,6 @@ namespace UnityEngine
 
         public void Stop()
         {
-            isPlaying = false;
         }
     }
 }

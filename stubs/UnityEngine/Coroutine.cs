@@ -31,17 +31,15 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour m_owner;
         internal readonly IEnumerator m_routine;
-        internal readonly string m_methodName;
         internal bool m_done;
         object m_wait;
         int m_yieldFrame, m_fixedStep;
         double m_resumeAt;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_owner = owner;
             m_routine = routine;
-            m_methodName = methodName;
         }
 
         // Runs the routine to its next yield and notes what it waits for. A yielded IEnumerator runs nested.
@@ -72,7 +70,7 @@ namespace UnityEngine
                 m_fixedStep = Time.s_fixedSteps;
             else if (m_wait is IEnumerator nested)
             {
-                Coroutine child = new Coroutine(m_owner, nested, null);
+                Coroutine child = new Coroutine(m_owner, nested);
                 EngineHost.s_coroutines.Add(child);
                 m_wait = child;
                 child.Step();

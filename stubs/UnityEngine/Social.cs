@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms (ILocalUser, IUserProfile, IScore): a local
-// sign-in (Authenticate signs in the user named by env UNITY_SOCIAL_USER_ID, default "1000"); achievements and
-// scores are kept in memory.
+// sign-in (Authenticate signs in the user named by env UNITY_SOCIAL_USER_ID, default "1000"); achievements are
+// kept in memory. The game reports no score, so every leaderboard is empty.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,16 +49,8 @@ namespace UnityEngine
             }
         }
 
-        sealed class Score : IScore
-        {
-            public string userID { get; set; }
-            public long value { get; set; }
-            public int rank { get; set; }
-        }
-
         static LocalUser s_user = new LocalUser();
         static readonly Dictionary<string, double> s_achievements = new Dictionary<string, double>();
-        static readonly Dictionary<string, Dictionary<string, long>> s_boards = new Dictionary<string, Dictionary<string, long>>();
 
         public static ILocalUser localUser { get { return s_user; } }
 
@@ -70,32 +62,10 @@ namespace UnityEngine
                 callback(s_user.authenticated);
         }
 
-        // Keeps the user's best score on the board.
-        public static void ReportScore(long score, string board, Action<bool> callback)
-        {
-            if (s_user.authenticated)
-            {
-                Dictionary<string, long> scores;
-                if (!s_boards.TryGetValue(board, out scores))
-                    s_boards[board] = scores = new Dictionary<string, long>();
-                long old;
-                if (!scores.TryGetValue(s_user.id, out old) || score > old)
-                    scores[s_user.id] = score;
-            }
-            if (callback != null)
-                callback(s_user.authenticated);
-        }
-
         public static void LoadScores(string leaderboardID, Action<IScore[]> callback)
         {
-            Dictionary<string, long> scores;
-            IScore[] result = new IScore[0];
-            if (s_boards.TryGetValue(leaderboardID, out scores))
-                result = scores.OrderByDescending(p => p.Value)
-                    .Select((p, i) => (IScore)new Score { userID = p.Key, value = p.Value, rank = i + 1 })
-                    .ToArray();
             if (callback != null)
-                callback(result);
+                callback(new IScore[0]);
         }
 
         public static void ShowAchievementsUI()
@@ -107,7 +77,6 @@ namespace UnityEngine
         {
             s_user = new LocalUser();
             s_achievements.Clear();
-            s_boards.Clear();
         }
     }
 }
