@@ -149,6 +149,7 @@ static class Scenes
 
         ui.m_DailyDungeon = Screen("DailyDungeon", ui.m_Lobby);
         ui.m_uiDailyDungeon = ui.m_DailyDungeon.AddComponent<UI_DailyDungeon>();
+        ui.m_uiDailyDungeon.m_ListLabel = Label("DungeonList", ui.m_DailyDungeon);
 
         // screens opened from the lobby
         ui.m_CashStore = Screen("CashStore", root).AddComponent<UICashShop>();

@@ -12,7 +12,7 @@ public class ScreenTests
 
     static UIButton StartButton { get { return UIManager.Instance.m_Lobby_GameStore_StartButton; } }
 
-    // The store types: stage map, survival with and without tickets, daily dungeon.
+    // The store types: stage map, survival with and without tickets, the daily dungeon open today (a closed one can't be picked).
     [Fact]
     public void StoreTypesOpenTheirScreens()
     {
@@ -38,9 +38,17 @@ public class ScreenTests
         Assert.False(StartButton.isEnabled);
         Assert.Contains("Count: 0/10", TestHost.Screen());
 
+        CurrentStage.m_iMapStart = 6;
         TestHost.Tap("UIManager", "SetStoreType_DailyDungeon");
-        Assert.Contains("DailyDungeonClose", TestHost.Screen());
         Assert.Equal(UIManager.eStoreType.WeekDay, UIManager.Instance.m_StoreType);
+        DayOfWeek today = DateTime.Now.DayOfWeek;
+        int open = today == DayOfWeek.Sunday ? 3 : (int)today % 2 == 1 ? 1 : 2;
+        Assert.Contains("> " + TableInfoManager.m_StageInfoTable.GetWeekDungeonName(open), TestHost.Screen());
+        TestHost.Tap("DailyDungeon", "OnClickDungeon", (open % 3 + 1).ToString());
+        Assert.Equal((open - 1) * 2, CurrentStage.m_iMapStart);
+        TestHost.Tap("UIManager", "UI_GameStart3");
+        EngineHost.Run(1f);
+        Assert.Equal(open, GameManager.Instance.m_cGameMode.m_CurRound.WeekDayGroup);
     }
 
     // OpenShop on a locked stage shows its unlock condition and no start.
