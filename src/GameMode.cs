@@ -188,6 +188,9 @@ public abstract class GameMode
     public void GameEnd()
     {
         SetGameState(InGameDefine.eGameState.GameEnd);
+        // 부활 팝업이 떠 있는 채로 그만두면 팝업과 카운트다운도 닫는다.
+        UIManager.PopupRevival.GetComponent<UIRevival>().Clear();
+        UIManager.PopupRevival.gameObject.SetActive(false);
 
         if (m_refGameManager.m_bGameQuit == false)
             RewardManager.Instance.GiveReward();
@@ -225,7 +228,7 @@ public abstract class GameMode
         return m_listRound.IndexOf(m_CurRound);
     }
 
-    // 입장료: 모드마다 스태미나나 입장권을 쓴다. 모자라면 false.
+    // 입장료: 모드마다 스태미나나 입장권을 쓴다. 모자라거나 들어갈 수 없으면 false.
     protected abstract bool PayEntry(int a_nMapIndex);
 
     protected abstract void RoundClear();

@@ -80,6 +80,8 @@ public class PlayerInfoMgr
             // The day is checked against the last login, so this one is recorded after the check.
             info.m_LastLoginDate = DateTime.Now;
             info.Save();
+            // The lobby's marks were set before the account's heroes were known.
+            UI_OPMainLobby_Character.Instance.SendCheckCountInfo(false);
 
             a_fpCallback(p, true);
         });

@@ -16,6 +16,12 @@ public class StoreItem : MonoBehaviour
         Instance = this;
     }
 
+    // The survival store hid the lobby's start buttons; they show again once it closes.
+    void OnDisable()
+    {
+        UI_OPMainLobby_Character.Instance.m_StartBtns.SetActive(true);
+    }
+
     public void SetStaminaInfo(string a_strTime)
     {
         PlayerInfo info = PlayerInfo.Instance;

@@ -1408,10 +1408,8 @@ public class UIManager : MonoBehaviour
     {
         get
         {
-            // Uses <=, so a player whose count equals howManyTimeToWatchFreeADs may still watch
-            // one more ad.
             return PlayerInfo.Instance.m_timeTobeAbleToGetFreeGem <= System.DateTime.Now
-                && PlayerInfo.Instance.m_howManyTimeGettingFreeGem <= (int)TableInfoManager.m_ConfigTable.GetConfigData("howManyTimeToWatchFreeADs");
+                && PlayerInfo.Instance.m_howManyTimeGettingFreeGem < (int)TableInfoManager.m_ConfigTable.GetConfigData("howManyTimeToWatchFreeADs");
         }
     }
 

@@ -25,6 +25,7 @@ public class UI_OPMainLobby_Character : MonoBehaviour
     {
         // Rewards of a game may have filled the mailbox or made a hero upgradable.
         PlayerInfo info = PlayerInfo.Instance;
+        info.CheckToBeAbleToEnchantEquipOrEvolveCharacter();
         m_MessageCountLabel.text = info.LocalMessageList.localMessage.Count.ToString();
         m_UpgradeMark.SetActive(info.m_bCharacterCanUpgrade);
 

@@ -112,19 +112,21 @@ public class GameTests
         TestHost.Tap("UIManager", "SetStoreType_Stage");
         TestHost.Tap("Lobby_WorldMap", "OnClickStage", "0");
         TestHost.Tap("UIManager", "StageStart");
+        EngineHost.Run(Game.m_cGameMode.remainTime + 1f);
+        tickets = info.m_DailyDungeonTicket;
+        TestHost.Tap("UIManager", "RetryStageStart");
         Assert.Equal(GameData.eGameMode.Adventure, Game.m_eGameMode);
-        foreach (string again in new[] { "RetryStageStart", "NextStageStart" })
-        {
-            EngineHost.Run(Game.m_cGameMode.remainTime + 1f);
-            tickets = info.m_DailyDungeonTicket;
-            TestHost.Tap("UIManager", again);
-            Assert.Equal(GameData.eGameMode.Adventure, Game.m_eGameMode);
-            Assert.Equal(tickets, info.m_DailyDungeonTicket);
-        }
+        Assert.Equal(tickets, info.m_DailyDungeonTicket);
+        for (int i = 0; i < 500 && Game.m_IsGameStart; ++i)
+            Game.AddEnemyKillCount(NewEnemy());
+        TestHost.Tap("UIManager", "NextStageStart");
+        Assert.True(Game.m_IsGameStart);
+        Assert.Equal(GameData.eGameMode.Adventure, Game.m_eGameMode);
         Assert.Equal(1, Game.m_nMapIndex);
     }
 
     // An entry that can't be paid starts no game and takes nothing, start items included; the player is in the lobby.
+    // Nor does Next to a stage not yet open or past the last one.
     [Fact]
     public void ARefusedEntryStartsNoGameAndTakesNothing()
     {
@@ -154,6 +156,17 @@ public class GameTests
         TestHost.Tap("UIManager", "StageStart");
         Assert.True(Game.m_IsGameStart);
         Assert.Equal(0, info.m_BoosterItemInventory[0].amount);
+
+        EngineHost.Run(Game.m_cGameMode.remainTime + 1f);
+        int stamina = info.m_Stamina;
+        TestHost.Tap("UIManager", "NextStageStart");
+        Assert.Null(Game.m_cGameMode);
+        for (int i = 0; i <= CurrentStage.maxStageIndex; ++i)
+            info.AddClearedStage(i, 1, 0, 0);
+        CurrentStage.m_iMapStart = CurrentStage.maxStageIndex;
+        TestHost.Tap("UIManager", "NextStageStart");
+        Assert.Null(Game.m_cGameMode);
+        Assert.Equal(stamina, info.m_Stamina);
     }
 
     // Kills reach the round's TotalCount: the stage is won, paid and recorded; a daily dungeon and survival go on to the next round, and a won dungeon is no stage.
@@ -285,10 +298,11 @@ public class GameTests
         Assert.Contains("[Sound] skill_3001", output.ToString());
     }
 
-    // A dead hero: the revival popup after two seconds; paid, declined, too little cash; a stage has no revival.
+    // A dead hero: the revival popup after two seconds; paid, declined, too little cash, a quit closes it; a stage has no revival.
     [Theory]
     [InlineData("SetStoreType_Survival2", 10, "OnOk", "revived")]
     [InlineData("SetStoreType_Survival2", 10, "OnCancel", "lost")]
+    [InlineData("SetStoreType_Survival2", 10, "Quit_Game", "quit")]
     [InlineData("SetStoreType_Survival2", 0, "OnOk", "shop")]
     [InlineData("SetStoreType_Stage", 10, null, "lost")]
     public void ADeadHeroRevivesForCashOrTheGameIsLost(string store, long cash, string tap, string outcome)
@@ -303,12 +317,13 @@ public class GameTests
         if (tap != null)
         {
             Assert.Equal("10", EngineHost.Find("Price").GetComponent<UILabel>().text);
-            TestHost.Tap("PopupRevival", tap);
+            TestHost.Tap(tap == "Quit_Game" ? "UIManager" : "PopupRevival", tap);
         }
 
         Assert.Equal(outcome == "revived" ? 0 : cash, PlayerInfo.Instance.m_Cash);
         Assert.Equal(outcome == "shop", Shown("PopupRevival") && Shown("CashStore"));
-        Assert.Equal(outcome != "lost", Game.m_IsGameStart);
+        Assert.Equal(outcome == "revived" || outcome == "shop", Game.m_IsGameStart);
+        Assert.Equal(outcome == "shop", Shown("PopupRevival"));
         if (outcome == "revived")
         {
             Assert.Equal(Game.m_Hero.m_Stat.hp, Game.m_Hero.m_nLife);

@@ -31,12 +31,14 @@ public class LoginTests
         Assert.DoesNotContain("LiUnit error", TestHost.Screen());
     }
 
-    // A second run loads the same account, hero, wallet and mailbox; the lobby shows the mail count.
+    // A second run loads the same account, hero, wallet, materials and mailbox; the lobby shows the mail count and the upgrade mark.
     [Fact]
     public void SecondRunLoadsTheSameHeroAndWallet()
     {
         TestHost.Boot();
         TestHost.ToLobby();
+        foreach (int id in TableInfoManager.m_ItemInfoTable.m_MaterialList)
+            Info.AddMeterialItem(id, 500);
         Info.AddCash(30);
         Info.AddMoney(70);
         Info.SendLocalMessage(GameData.eLocalMessageType.CustomerService, 0, 1);
@@ -51,6 +53,7 @@ public class LoginTests
         Assert.Equal(30, Info.m_Cash);
         Assert.Equal(70, Info.m_Money);
         Assert.Contains("MessageCount: 1", TestHost.Screen());
+        Assert.Contains("UpgradeMark", TestHost.Screen());
         Assert.Single(GameServer.Local.Accounts);
     }
 

@@ -30,6 +30,8 @@ public class ScreenTests
         s = TestHost.Screen();
         Assert.Contains("Count: 10/10", s);
         Assert.DoesNotContain("StartBtns", s);
+        TestHost.Tap("Lobby_GameStoreClose", "OnClick");
+        Assert.Contains("StartBtns", TestHost.Screen());
 
         TestHost.Tap("UIManager", "SetStoreType_Survival2");
         Assert.True(StartButton.isEnabled);
@@ -149,7 +151,7 @@ public class ScreenTests
         Assert.All(panels, p => Assert.DoesNotContain(p + "Close", TestHost.Screen()));
     }
 
-    // A watched free-gem ad grants gems and starts the cooldown; a skipped one grants nothing.
+    // A watched free-gem ad grants gems and starts the cooldown; a skipped one grants nothing; five a day.
     [Fact]
     public void FreeGemAdAndItsCooldown()
     {
@@ -173,6 +175,11 @@ public class ScreenTests
         Assert.False(UIManager.Instance.m_Popup.m_CancelButton.activeSelf);
         TestHost.Tap("Popup", "OnOk");
         Assert.Contains("Cash: 5", TestHost.Screen());
+
+        PlayerInfo.Instance.m_howManyTimeGettingFreeGem = 5;
+        PlayerInfo.Instance.m_timeTobeAbleToGetFreeGem = DateTime.MinValue;
+        TestHost.Tap("CashStore", "OnClickFreeGem");
+        Assert.Contains("Text: No ad is available now.", TestHost.Screen());
     }
 
     // The achievements sign in to the platform first and keep that login type.
