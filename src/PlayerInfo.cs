@@ -1605,6 +1605,8 @@ public class PlayerInfo
 		
 		if (m_Stamina >= staminaNeed || isStaminaFree)
 		{
+			if (m_Stamina >= m_StaminaMax)
+				m_StaminaGenTime = DateTime.Now;
 			m_Stamina = m_Stamina - ((isStaminaFree) ? 0 : staminaNeed);
 			UIMainLobbyBG.Instance.UpdateStaminaCount();
 			MissionManager.Instance.CheckOutGameMission(MissionManager.eMissionType2.Try, null);
@@ -1629,6 +1631,8 @@ public class PlayerInfo
     {
         if (m_SurvivalTicket > 0)
         {
+            if (m_SurvivalTicket >= m_SurvivalTicketMax)
+                m_survivalTicketGenTime = DateTime.Now;
             m_SurvivalTicket--;
             UIMainLobbyBG.Instance.UpdateSurvivalTicketCount();
             return true;

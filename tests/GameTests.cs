@@ -24,6 +24,8 @@ public class GameTests
     {
         TestHost.Boot();
         TestHost.ToLobby();
+        // An account made an hour ago: its full stamina and tickets have not refilled since.
+        PlayerInfo.Instance.m_StaminaGenTime = PlayerInfo.Instance.m_survivalTicketGenTime = DateTime.Now.AddHours(-1);
         if (cash >= 0)
         {
             PlayerInfo.Instance.m_Cash = 0;
