@@ -12,12 +12,12 @@ static class Program
 {
     internal static void Main()
     {
-        // The promotion server's stand-in: the shipped data/www, unless the setting names another folder.
-        if (Environment.GetEnvironmentVariable("UNITY_WWW_OFFLINE_DIR") == null)
-            Environment.SetEnvironmentVariable("UNITY_WWW_OFFLINE_DIR", Path.Combine(GameDefine.TableFolder, "..", "www"));
-        // The app's resources (NGUI's own Localization.csv): the shipped sheets, unless the setting names another folder.
-        if (Environment.GetEnvironmentVariable("UNITY_RESOURCES_DIR") == null)
-            Environment.SetEnvironmentVariable("UNITY_RESOURCES_DIR", GameDefine.TableFolder);
+        // Unless a setting names another folder: the server stand-in reads the game's table folder, the promotion
+        // server's stand-in is the shipped data/www, and the app's resources (NGUI's own Localization.csv) are the
+        // shipped sheets.
+        SetDefault("GAME_TABLE_DIR", GameDefine.TableFolder);
+        SetDefault("UNITY_WWW_OFFLINE_DIR", Path.Combine(GameDefine.TableFolder, "..", "www"));
+        SetDefault("UNITY_RESOURCES_DIR", GameDefine.TableFolder);
         Scenes.Register();
         EngineHost.LoadScene(Scenes.Title);
         EngineHost.Frame();
@@ -61,6 +61,12 @@ static class Program
         }
         // The end of input closes the app, as the player leaving it.
         EngineHost.Quit();
+    }
+
+    static void SetDefault(string name, string value)
+    {
+        if (Environment.GetEnvironmentVariable(name) == null)
+            Environment.SetEnvironmentVariable(name, value);
     }
 
     // A touch: as NGUI sends it, every component of that object that has the handler gets the call,

@@ -19,8 +19,9 @@ public class UI_DailyDungeon : MonoBehaviour
         m_nGroup = 0;
         foreach (int group in Groups())
         {
-            if (m_nGroup == 0)
-                OnClickDungeon(group);
+            OnClickDungeon(group);
+            if (m_nGroup != 0)
+                return;
         }
         ShowList();
     }

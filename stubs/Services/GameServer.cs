@@ -159,16 +159,11 @@ namespace Services
             return new JObject { ["ERROR"] = 0, ["userid"] = account.USER_ID }.ToString();
         }
 
-        // The attendance schedule is the game's attend sheet, a day a row: Attend.csv in env GAME_TABLE_DIR, else
-        // in the first data/tables above the current or the program's folder.
+        // The attendance schedule is the game's attend sheet, a day a row: Attend.csv in env GAME_TABLE_DIR (the host
+        // sets it to the game's table folder).
         static int AttendDays()
         {
-            string dir = Environment.GetEnvironmentVariable("GAME_TABLE_DIR");
-            foreach (string start in new string[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
-                for (DirectoryInfo d = new DirectoryInfo(start); string.IsNullOrEmpty(dir) && d != null; d = d.Parent)
-                    if (File.Exists(Path.Combine(d.FullName, "data", "tables", "Attend.csv")))
-                        dir = Path.Combine(d.FullName, "data", "tables");
-            string path = Path.Combine(dir ?? string.Empty, "Attend.csv");
+            string path = Path.Combine(Environment.GetEnvironmentVariable("GAME_TABLE_DIR") ?? string.Empty, "Attend.csv");
             return File.Exists(path) ? File.ReadLines(path).Skip(1).Count(l => l.Trim().Length > 0) : 0;
         }
 
