@@ -245,9 +245,8 @@ public class CCharacter : Item
 
         for(int i = 0; i < 8; ++i)
         {
-            // Unlike skills, this is not null-checked, so all eight equip slots must be filled
-            // before stats are calculated.
-            m_Stat.Add(m_arrEquip[i].stStat);
+            if(m_arrEquip[i] != null)
+                m_Stat.Add(m_arrEquip[i].stStat);
         }
 
         for(int i = 0; i < 6; ++i)

@@ -121,7 +121,8 @@ public class CEquip : Item
         }
 
         m_Stat.Reset();
-        m_Stat.itemID = nItemId;
+        m_OtherStat.Reset();
+        m_Stat.itemID = m_ServerVal.nItemId;
         // nLevel maps to the enchant level through SetLevelValue and GetLevelValue.
         m_Stat.level = nLevel;
 

@@ -50,7 +50,7 @@ public class CharacterPriceInfoTable : ITable
         WWWData.RequestReadFromGoogleDrive( DataGID.GoogleID.CharacterPrice, delegate( WWWData www ) {
             CharacterPriceInfo [] tempInfo = GameDefine.IsTableEncodedAsJson ? www.GetInstanceFromJson<CharacterPriceInfo[]>() : www.GetInstance<CharacterPriceInfo[]>(); 
             // An empty sheet leaves all four maps null, so the ready flag stays false.
-            if( tempInfo.Length > 0 )
+            if( tempInfo != null && tempInfo.Length > 0 )
             {
                 m_CharacterPriceTable = new Dictionary<int, CharacterPriceInfo>();
                 m_MystiqueSlotLimitTable = new Dictionary<int, CharacterPriceInfo>();

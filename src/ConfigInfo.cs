@@ -33,7 +33,7 @@ public class ConfigTable : ITable
                     www.GetInstanceFromJson<Config[]>() : www.GetInstance<Config[]>();
 
                 // An empty sheet leaves m_ConfigTable null, so the load never completes.
-                if (table.Length > 0)
+                if (table != null && table.Length > 0)
                 {
                     m_ConfigTable = new Dictionary<string, float>();
                     foreach (Config c in table)

@@ -32,7 +32,7 @@ public class CouponInfoTable : ITable
 
             // Consecutive rows with the same couponIndex are grouped. The sheet must be sorted by
             // index, or a repeated index later overwrites the earlier group.
-            if (couponTable.Length > 0)
+            if (couponTable != null && couponTable.Length > 0)
             {
                 List<CouponInfo> couponInfoList = new List<CouponInfo>();
                 m_dicCouponInfoTable = new Dictionary<int, List<CouponInfo>>();

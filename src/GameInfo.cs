@@ -111,7 +111,7 @@ public class GameInfo
                 strReturn = "A";
             break;
             case 4:
-                strReturn = "s";
+                strReturn = "S";
             break;
             case 5:
                 strReturn = "SS";
@@ -168,11 +168,11 @@ public class GameInfo
                 #if UNITY_IOS
                 string[] cutVersion = CurrentBundleVersion.version.Split('.');
                 string changeVersion_Ios = cutVersion[0]+"." + cutVersion[1];
-                _clientVersion = float.Parse(changeVersion_Ios);
+                _clientVersion = float.Parse(changeVersion_Ios, System.Globalization.CultureInfo.InvariantCulture);
                 #else
                 string[] cutVersionString_Android = CurrentBundleVersion.version.Split('.');
                 string changeVersion_Android = cutVersionString_Android[0]+"." + cutVersionString_Android[1];
-                _clientVersion = float.Parse(changeVersion_Android);
+                _clientVersion = float.Parse(changeVersion_Android, System.Globalization.CultureInfo.InvariantCulture);
                 #endif
             }
             return _clientVersion;

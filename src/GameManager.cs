@@ -517,7 +517,8 @@ public class GameManager : MonoBehaviour
                 // 죽었을 때 낼 영웅 존재 체크
                 bool characterLeft = m_deadPool.Count < myCharacters;
                 if (m_eGameMode == GameData.eGameMode.Survival
-                    && characterLeft) // 파티원 존재
+                    && characterLeft // 파티원 존재
+                    && m_bCanUseCashRevival)
                 { RevivalPopup(); }
                 else
                 {
@@ -548,8 +549,9 @@ public class GameManager : MonoBehaviour
             if (isOk)
             {
                 _ReTime.Stop();
-                // An ad revival skips the cash check. Cash is charged only after the server
-                // confirms ContinueGame, and the ad flag is cleared only on that success path.
+                // An ad revival skips the cash check and costs no cash. Cash is charged only after
+                // the server confirms ContinueGame, and the ad flag is cleared only on that success
+                // path.
                 if (PlayerInfo.Instance.m_Cash >= price || m_bAdRevival)
                 {
                     PlayerInfoMgr.Instance.ContinueGame((p, success) =>
@@ -573,7 +575,8 @@ public class GameManager : MonoBehaviour
                             m_cGameMode.SetHero(m_Hero);
                             UIHUD.Instance.SetHUDCharacterIcon(revivalChar);
 
-                            PlayerInfo.Instance.PayCash(price);
+                            if (!m_bAdRevival)
+                                PlayerInfo.Instance.PayCash(price);
                             if (UIInGame_SlotManager.Instance != null)
                                 UIInGame_SlotManager.Instance.SetUIInSlot();
                             m_bAdRevival = false;

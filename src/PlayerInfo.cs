@@ -1423,7 +1423,7 @@ public class PlayerInfo
 		{
 			long distSec = DateTime.Now.Ticks - m_StaminaGenTime.Ticks;
 			TimeSpan tmpSpan = new TimeSpan(distSec);
-			int dec = tmpSpan.Seconds / (int)TableInfoManager.m_ConfigTable.GetConfigData("staminaPerSec");
+			int dec = (int)tmpSpan.TotalSeconds / (int)TableInfoManager.m_ConfigTable.GetConfigData("staminaPerSec");
 			if ((dec + m_Stamina) > OffLineDefaultValue.Stamina)
 			{
 				m_Stamina = OffLineDefaultValue.Stamina;
@@ -1432,7 +1432,7 @@ public class PlayerInfo
 			else
 			{
 				m_Stamina = dec + m_Stamina;
-				m_StaminaGenTime.AddSeconds(-1 * dec * (int)TableInfoManager.m_ConfigTable.GetConfigData("staminaPerSec"));
+				m_StaminaGenTime = m_StaminaGenTime.AddSeconds(dec * (int)TableInfoManager.m_ConfigTable.GetConfigData("staminaPerSec"));
 			}
 		}
 		else
@@ -1986,9 +1986,13 @@ public class PlayerInfo
 		{
 			return -1;
 		}
-		else
+		else if(v1.m_iScore < v2.m_iScore)
 		{
 			return 1;
+		}
+		else
+		{
+			return 0;
 		}
 	}
 

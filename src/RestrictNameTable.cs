@@ -27,7 +27,7 @@ public class RestrictNameTable
 
             RestrictNameInfo[] tempInfo  = GameDefine.IsTableEncodedAsJson ? www.GetInstanceFromJson<RestrictNameInfo[]>() : www.GetInstance<RestrictNameInfo[]>();
             // An empty sheet leaves the set null, so every nickname is then allowed.
-            if( tempInfo.Length > 0 )
+            if( tempInfo != null && tempInfo.Length > 0 )
             {
                 m_HashSetRestrictName = new HashSet<string>();
                     

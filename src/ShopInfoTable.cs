@@ -96,8 +96,7 @@ public class ShopInfoTable : ITable
         WWWData.RequestReadFromGoogleDrive( DataGID.GoogleID.Shop, delegate(WWWData www) {
             m_ShopInfoTable  = GameDefine.IsTableEncodedAsJson ? www.GetInstanceFromJson<ShopInfo[]>() : www.GetInstance<ShopInfo[]>();
             
-            // Runs before the null check below, so a null parse result throws here.
-            foreach(var shopInfo in m_ShopInfoTable)
+            foreach(var shopInfo in m_ShopInfoTable ?? new ShopInfo[0])
             {
                 if (shopInfo.productID != "Cash")
                 {

@@ -254,6 +254,8 @@ public class StageInfoTable : ITable
 		WWWData.RequestReadFromGoogleDrive( DataGID.GoogleID.Stage, delegate(WWWData www) {
 
 			    StageInfo_n[] StageInfotemp = GameDefine.IsTableEncodedAsJson ? www.GetInstanceFromJson<StageInfo_n[]>() : www.GetInstance<StageInfo_n[]>();
+			if (StageInfotemp == null)
+				return;
 
 			// The lists are rebuilt on each load, but Reset does not clear m_WeekDayStageTable.
 			m_Stages = new List<StageInfo_n>();
@@ -315,6 +317,9 @@ public class StageInfoTable : ITable
         WWWData.RequestReadFromGoogleDrive( DataGID.GoogleID.MatchEnemyToStage, delegate(WWWData www) {
 
             MatchEnemyToStageCSV[] infos = GameDefine.IsTableEncodedAsJson ? www.GetInstanceFromJson<MatchEnemyToStageCSV[]>() : www.GetInstance<MatchEnemyToStageCSV[]>();
+            // An empty or unreadable sheet leaves the match table empty and its flag false.
+            if (infos == null || infos.Length == 0)
+                return;
             m_dicMatchEnemyToStage = SetMatchEnemyToStageInfo(infos);
 
 			if( m_dicMatchEnemyToStage != null) {
@@ -386,8 +391,7 @@ public class StageInfoTable : ITable
     /// <summary>
     /// Groups consecutive rows that share a matchID into one list. When a matchID turns up again in
     /// a later run, enemies from the earlier list whose enemyID is not already present are
-    /// appended, so the rows should be sorted by matchID. An empty array throws when reading the
-    /// first row.
+    /// appended, so the rows should be sorted by matchID. The array holds at least one row.
     /// </summary>
     Dictionary<int, List<MatchEnemyToStage>> SetMatchEnemyToStageInfo(MatchEnemyToStageCSV[] infos)
     {
@@ -463,8 +467,8 @@ public class StageInfoTable : ITable
         for (int i = 0; i < tempStageInfo.Drop_repeat; i++)
         {
             // Random.Range with int arguments excludes the max, so the roll runs from 1 to
-            // totalRate-1. A zero total gives 1, and every slot then stays 0.
-            int randomValue = UnityEngine.Random.Range(1, totalRate);
+            // totalRate. A zero total gives 1, and every slot then stays 0.
+            int randomValue = UnityEngine.Random.Range(1, totalRate + 1);
 
             for (int j = 0; j < tempStageInfo.arrGroupRate.Length; j++)
             {
@@ -495,7 +499,7 @@ public class StageInfoTable : ITable
 
         for (int i = 0; i < stageInfo.Drop_repeat; i++)
         {
-            int randomValue = UnityEngine.Random.Range(1, totalRate);
+            int randomValue = UnityEngine.Random.Range(1, totalRate + 1);
 
             for (int j = 0; j < stageInfo.arrGroupRate.Length; j++)
             {

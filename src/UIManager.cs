@@ -305,11 +305,12 @@ public class UIManager : MonoBehaviour
 
     void OnApplicationPause(bool bPause)
     {
-        // Only a running game is paused when the app goes to the background; the lobby is left as
-        // is.
+        // Only a running game is paused when the app goes to the background, and a game already
+        // paused stays paused; the lobby is left as is.
         if (bPause)
         {
-            if (GameManager.Instance != null && GameManager.Instance.m_IsGameStart)
+            if (GameManager.Instance != null && GameManager.Instance.m_IsGameStart
+                && m_InGame_Pause.gameObject.activeInHierarchy == false)
             {
                 Pause_Game();
             }

@@ -27,7 +27,7 @@ public static class ZipCompress
 				zipper.Flush();
 				zipper.Close();
 
-				return compressedStream.GetBuffer();
+				return compressedStream.ToArray();
 			}
 		}
 	}

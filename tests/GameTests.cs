@@ -300,9 +300,10 @@ public class GameTests
         Assert.Contains("[Sound] skill_3001", output.ToString());
     }
 
-    // A dead hero: the revival popup after two seconds; paid, declined, too little cash, a quit closes it; a stage has no revival.
+    // A dead hero: the revival popup after two seconds; paid, free after an ad, declined, too little cash, a quit closes it; a stage has no revival.
     [Theory]
     [InlineData("SetStoreType_Survival2", 10, "OnOk", "revived")]
+    [InlineData("SetStoreType_Survival2", 10, "OnOk", "revived for an ad")]
     [InlineData("SetStoreType_Survival2", 10, "OnCancel", "lost")]
     [InlineData("SetStoreType_Survival2", 10, "Quit_Game", "quit")]
     [InlineData("SetStoreType_Survival2", 0, "OnOk", "shop")]
@@ -310,6 +311,7 @@ public class GameTests
     public void ADeadHeroRevivesForCashOrTheGameIsLost(string store, long cash, string tap, string outcome)
     {
         StartFromStore(store, cash);
+        Game.m_bAdRevival = outcome == "revived for an ad";
         Game.m_Hero.m_nLife = 0;
         Game.AddHeroDie();
         EngineHost.Run(1f);
@@ -322,11 +324,12 @@ public class GameTests
             TestHost.Tap(tap == "Quit_Game" ? "UIManager" : "PopupRevival", tap);
         }
 
+        bool revived = outcome.StartsWith("revived");
         Assert.Equal(outcome == "revived" ? 0 : cash, PlayerInfo.Instance.m_Cash);
         Assert.Equal(outcome == "shop", Shown("PopupRevival") && Shown("CashStore"));
-        Assert.Equal(outcome == "revived" || outcome == "shop", Game.m_IsGameStart);
+        Assert.Equal(revived || outcome == "shop", Game.m_IsGameStart);
         Assert.Equal(outcome == "shop", Shown("PopupRevival"));
-        if (outcome == "revived")
+        if (revived)
         {
             Assert.Equal(Game.m_Hero.m_Stat.hp, Game.m_Hero.m_nLife);
             Assert.Equal(time + 10f, Game.m_cGameMode.remainTime);
@@ -335,5 +338,24 @@ public class GameTests
         }
         if (outcome == "lost")
             Assert.True(Shown(store == "SetStoreType_Stage" ? "UIResult" : "InfinityResult"));
+    }
+
+    // Survival revives for cash only as often as the config allows: with heroes left, the next death ends the game.
+    [Fact]
+    public void SurvivalRevivalsStopAtTheirCap()
+    {
+        StartFromStore("SetStoreType_Survival2", 100);
+        PlayerInfo.Instance.CreateNewCharacter(1002);
+        PlayerInfo.Instance.CreateNewCharacter(1002);
+        Game.AddHeroDie();
+        EngineHost.Run(2.1f);
+        TestHost.Tap("PopupRevival", "OnOk");
+        Assert.True(Game.m_IsGameStart);
+
+        Game.AddHeroDie();
+        EngineHost.Run(2.1f);
+        Assert.False(Shown("PopupRevival"));
+        Assert.True(Shown("InfinityResult"));
+        Assert.Equal(90, PlayerInfo.Instance.m_Cash);
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -133,6 +134,34 @@ public class LoginTests
         Assert.Contains("notification 1 scheduled", log.ToString());
         Assert.DoesNotContain("notification 3 scheduled", log.ToString());
         Assert.Equal(50, (int)JObject.Parse(GameServer.Local.Accounts[0].DATA)["m_Stamina"]);
+    }
+
+    // At login the stamina refilled while away is given once, for the whole time away.
+    [Fact]
+    public void StaminaRefilledWhileAwayIsGivenOnce()
+    {
+        TestHost.Boot();
+        TestHost.ToLobby();
+        Info.m_Stamina = 0;
+        Info.m_StaminaGenTime = DateTime.Now.AddSeconds(-(26 * 300 + 10));
+        Info.ProcessTimeChange();
+        Assert.Equal(26, Info.m_Stamina);
+        Info.ProcessTimeChange();
+        Assert.Equal(26, Info.m_Stamina);
+    }
+
+    // The app's version reads the same on a phone whose numbers take a decimal comma.
+    [Fact]
+    public void ClientVersionReadsTheSameWithADecimalComma()
+    {
+        CultureInfo old = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            GameInfo.ClientVersion = 0f;
+            Assert.Equal(1.0f, GameInfo.ClientVersion);
+        }
+        finally { CultureInfo.CurrentCulture = old; }
     }
 
     [Fact]

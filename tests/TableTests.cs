@@ -1,6 +1,9 @@
 using System;
+using System.Buffers.Binary;
 using System.IO;
 using System.Linq;
+using System.Text;
+using ICSharpCode.SharpZipLib.Checksum;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Xunit;
@@ -89,6 +92,11 @@ public class TableTests
         Assert.True(stages.CheckDayOfWeek(3, DayOfWeek.Sunday));
         Assert.Equal("Gold Dungeon", stages.GetWeekDungeonName(2));
         Assert.Null(stages.GetWeekDungeonName(9));
+
+        // Every weighted drop group can be rolled, the last one included.
+        StageInfo_n drop = new StageInfo_n { DropGroup1_ID = 11, Group1_Rate = 1, DropGroup2_ID = 12, Group2_Rate = 1, Drop_repeat = 100 };
+        Assert.Contains(12, stages.GetDropGroupIdAfterGatcha(drop));
+        Assert.Contains(12, stages.GetDropGroupId(drop));
     }
 
     // A new player's default hero, its skill and its eight equips, stats from the rows.
@@ -143,6 +151,11 @@ public class TableTests
         Assert.Equal(5, hero.nGrade);
         Assert.Equal(6, hero.nSkillCount);
         Assert.Equal(99, hero.stStat.atk);
+
+        // A hero with empty equip slots levels up on its own stats.
+        CCharacter bare = new CCharacter(new Packet.ServerCharacter(99, 1001));
+        bare.DoLevelUp();
+        Assert.Equal(25, bare.stStat.atk);
     }
 
     // Equip enchant to the cap, then promote; skill enchant.
@@ -152,6 +165,13 @@ public class TableTests
         CCharacter hero = NewHero();
         PlayerInfo info = PlayerInfo.Instance;
         CEquip glove = hero.GetEquip((int)GameData.eEquipSlot.Glove);
+        // The glove's skill also gives a money bonus, which counts once however often the glove is rebuilt.
+        for (int level = 1; level <= 5; ++level)
+        {
+            NewSkill row = TableInfoManager.m_SkillInfoTable.GetSkillInfo(3101, level);
+            row.SE_2_Kind = 10;
+            row.SE_2_Value = 0.1f;
+        }
         List<WhatNeedToEnchant> need = glove.m_Info.GetListWhatNeedToEnchant(1, 1);
         Assert.False(info.CheckMaterialCount(need));
         info.AddMeterialItem(2002, 1);
@@ -168,6 +188,7 @@ public class TableTests
         glove.DoPromote();
         Assert.Equal(new[] { 2, 0, 20 }, new[] { glove.nGrade, glove.nLevel, glove.stStat.atk });
         Assert.Equal(0.1f, glove.stStat.criDamage);
+        Assert.Equal(0.1f, glove.stOtherStat.moneyBonusPer);
 
         CSkill skill = hero.GetSkill(0);
         Assert.Equal(500, skill.enchantPrice);
@@ -203,9 +224,9 @@ public class TableTests
         }
     }
 
-    // A sheet that cannot be read leaves the tables not loaded.
+    // A sheet that cannot be read, or an empty export, leaves its table not loaded; the others load.
     [Fact]
-    public void MissingSheetLeavesTablesUnloaded()
+    public void MissingOrEmptySheetLeavesItsTableUnloaded()
     {
         TestHost.Boot();
         string dir = Path.Combine(Path.GetTempPath(), "tables-" + Guid.NewGuid());
@@ -218,6 +239,32 @@ public class TableTests
         Assert.False(TableInfoManager.Instance.IsLoaded);
         Assert.False(TableInfoManager.Instance.m_DicLoadComplete[DataGID.GoogleID.Coupon]);
         Assert.True(TableInfoManager.Instance.m_DicLoadComplete[DataGID.GoogleID.Config]);
+
+        DataGID.GoogleID[] empty = { DataGID.GoogleID.Config, DataGID.GoogleID.Coupon, DataGID.GoogleID.CharacterPrice,
+            DataGID.GoogleID.Shop, DataGID.GoogleID.Stage, DataGID.GoogleID.MatchEnemyToStage, DataGID.GoogleID.RestricName };
+        foreach (DataGID.GoogleID sheet in empty)
+            File.WriteAllText(Path.Combine(dir, sheet + ".json"), "");
+        GameDefine.IsTableEncodedAsJson = true;
+        try { TableInfoManager.Instance.Load(); }
+        finally { GameDefine.IsTableEncodedAsJson = false; }
+        Assert.All(empty.Take(6), sheet => Assert.False(TableInfoManager.Instance.m_DicLoadComplete[sheet]));
+        Assert.True(TableInfoManager.Instance.m_DicLoadComplete[DataGID.GoogleID.Survival]);
+
+        File.WriteAllText(Path.Combine(dir, "MatchEnemyToStage.csv"), "matchID,enemyID\n");
+        TableInfoManager.Instance.Load();
+        Assert.False(TableInfoManager.Instance.m_DicLoadComplete[DataGID.GoogleID.MatchEnemyToStage]);
         Directory.Delete(dir, true);
+    }
+
+    // Compress gives the text's length and its deflated bytes, with nothing after them; Decompress gives the text back.
+    [Fact]
+    public void CompressedTextEndsWithItsData()
+    {
+        string text = "punch " + new string('x', 300);
+        byte[] packed = ZipCompress.Compress(text);
+        Assert.Equal(text, ZipCompress.Decompress(Convert.ToBase64String(packed)));
+        Adler32 sum = new Adler32();
+        sum.Update(Encoding.Default.GetBytes(text));
+        Assert.Equal((uint)sum.Value, BinaryPrimitives.ReadUInt32BigEndian(packed.AsSpan(packed.Length - 4)));
     }
 }
