@@ -1326,9 +1326,9 @@ public class UIManager : MonoBehaviour
         {
             if (isOk)
             {
-                foreach (int a in TableInfoManager.m_ItemInfoTable.m_MaterialList)
+                foreach (int materialID in TableInfoManager.m_ItemInfoTable.m_MaterialList)
                 {
-                    PlayerInfo.Instance.AddMeterialItem(a, 500);
+                    PlayerInfo.Instance.AddMeterialItem(materialID, 500);
                 }
                 PlayerInfo.Instance.AddCash(999999);
                 PlayerInfo.Instance.AddExp(900000);
@@ -1421,9 +1421,9 @@ public class UIManager : MonoBehaviour
         if (Social.localUser.authenticated == true)
             Social.ShowAchievementsUI();
         else
-            PlayerInfoMgr.Instance.LoginPlatform((bool success2) =>
+            PlayerInfoMgr.Instance.LoginPlatform((bool success) =>
             {
-                if (success2 == true)
+                if (success == true)
                 {
                     PlayerInfo.Instance.m_authType = GameData.eLoginType.GooglePlay;
                     PlayerInfo.Instance.Save(GameData.eSaveType.ForceServerSync);
