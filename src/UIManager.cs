@@ -1233,7 +1233,7 @@ public class UIManager : MonoBehaviour
             // browser.
             AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
             AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "http://play.google.com/store/apps/dev?id=0000000000000000000");
-            AndroidJavaObject m_Intent = new AndroidJavaObject("android.content.Intent", "android.intent.action.VIEW", uriObject);
+            AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent", "android.intent.action.VIEW", uriObject);
 
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
@@ -1245,12 +1245,12 @@ public class UIManager : MonoBehaviour
             // uri, so the link opens inside the store app rather than a chooser.
             if (applicationInfo.Get<string>("packageName").Equals("com.android.vending"))
             {
-                m_Intent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", "com.android.vending");
-                m_Intent.Call<AndroidJavaObject>("setAction", "android.intent.action.VIEW");
-                m_Intent.Call<AndroidJavaObject>("addCategory", "android.intent.category.BROWSABLE");
-                m_Intent.Call<AndroidJavaObject>("setData", uriObject);
+                intent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", "com.android.vending");
+                intent.Call<AndroidJavaObject>("setAction", "android.intent.action.VIEW");
+                intent.Call<AndroidJavaObject>("addCategory", "android.intent.category.BROWSABLE");
+                intent.Call<AndroidJavaObject>("setData", uriObject);
             }
-            currentActivity.Call("startActivity", m_Intent);
+            currentActivity.Call("startActivity", intent);
         }
         catch (Exception e)
         {
@@ -1264,7 +1264,7 @@ public class UIManager : MonoBehaviour
         {
             AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
             AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "https://play.google.com/store/apps/details?id=com.velrovo.onepunch");
-            AndroidJavaObject m_Intent = new AndroidJavaObject("android.content.Intent", "android.intent.action.VIEW", uriObject);
+            AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent", "android.intent.action.VIEW", uriObject);
 
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
@@ -1273,13 +1273,13 @@ public class UIManager : MonoBehaviour
             AndroidJavaObject applicationInfo = packageManager.Call<AndroidJavaObject>("getApplicationInfo", "com.android.vending", 0);
             if (applicationInfo.Get<string>("packageName").Equals("com.android.vending"))
             {
-                m_Intent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", "com.android.vending");
-                m_Intent.Call<AndroidJavaObject>("setAction", "android.intent.action.VIEW");
-                m_Intent.Call<AndroidJavaObject>("addCategory", "android.intent.category.BROWSABLE");
-                m_Intent.Call<AndroidJavaObject>("setData", uriObject);
+                intent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", "com.android.vending");
+                intent.Call<AndroidJavaObject>("setAction", "android.intent.action.VIEW");
+                intent.Call<AndroidJavaObject>("addCategory", "android.intent.category.BROWSABLE");
+                intent.Call<AndroidJavaObject>("setData", uriObject);
             }
             
-            currentActivity.Call("startActivity", m_Intent);
+            currentActivity.Call("startActivity", intent);
         }
         catch (Exception e)
         {
@@ -1294,7 +1294,7 @@ public class UIManager : MonoBehaviour
         {
             AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
             AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "https://play.google.com/store/apps/details?id=com.velrovo.ofdp3d");
-            AndroidJavaObject m_Intent = new AndroidJavaObject("android.content.Intent", "android.intent.action.VIEW", uriObject);
+            AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent", "android.intent.action.VIEW", uriObject);
 
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
@@ -1303,13 +1303,13 @@ public class UIManager : MonoBehaviour
             AndroidJavaObject applicationInfo = packageManager.Call<AndroidJavaObject>("getApplicationInfo", "com.android.vending", 0);
             if (applicationInfo.Get<string>("packageName").Equals("com.android.vending"))
             {
-                m_Intent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", "com.android.vending");
-                m_Intent.Call<AndroidJavaObject>("setAction", "android.intent.action.VIEW");
-                m_Intent.Call<AndroidJavaObject>("addCategory", "android.intent.category.BROWSABLE");
-                m_Intent.Call<AndroidJavaObject>("setData", uriObject);
+                intent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", "com.android.vending");
+                intent.Call<AndroidJavaObject>("setAction", "android.intent.action.VIEW");
+                intent.Call<AndroidJavaObject>("addCategory", "android.intent.category.BROWSABLE");
+                intent.Call<AndroidJavaObject>("setData", uriObject);
             }
 
-            currentActivity.Call("startActivity", m_Intent);
+            currentActivity.Call("startActivity", intent);
         }
         catch (Exception e)
         {
