@@ -1357,7 +1357,7 @@ public class UIManager : MonoBehaviour
 
         // The popup shows 5 as the total and the remainder as the count left. After 2 views it
         // shows 5 and 3.
-        int n = 5 - PlayerInfo.Instance.m_howManyTimeGettingFreeGem;
+        int n = (int)TableInfoManager.m_ConfigTable.GetConfigData("howManyTimeToWatchFreeADs") - PlayerInfo.Instance.m_howManyTimeGettingFreeGem;
 
         m_Popup.OpenTwoBtnPopup(Locale.Get("~AdsForFreeGem", 5, n), (bool isOk) =>
         {
