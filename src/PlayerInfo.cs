@@ -595,7 +595,7 @@ public class PlayerInfo
 		int itemId = 0;
 		for (int i = 0; cnt > i; ++i)
 		{
-			itemId = (int)a_liMaterail[i].needItemID;
+			itemId = a_liMaterail[i].needItemID;
 			if (GameInfo.IsGameCurrency(itemId))
 				continue;
 
@@ -615,7 +615,7 @@ public class PlayerInfo
 		int itemId = 0;
 		for (int i = 0; cnt > i; ++i)
 		{
-			itemId = (int)a_liMaterail[i].needItemID;
+			itemId = a_liMaterail[i].needItemID;
 			if (GameInfo.IsGameCurrency(itemId))
 				continue;
 
@@ -636,7 +636,7 @@ public class PlayerInfo
 		int itemId = 0;
 		for (int i = 0; cnt > i; ++i)
 		{
-			itemId = (int)a_liMaterail[i].needItemID;
+			itemId = a_liMaterail[i].needItemID;
 			if (GameInfo.IsGameCurrency(itemId))
 				continue;
 
@@ -657,7 +657,7 @@ public class PlayerInfo
 		int itemId = 0;
 		for (int i = 0; cnt > i; ++i)
 		{
-			itemId = (int)a_liMaterail[i].needItemID;
+			itemId = a_liMaterail[i].needItemID;
 			if (GameInfo.IsGameCurrency(itemId))
 				continue;
 
@@ -697,8 +697,8 @@ public class PlayerInfo
 		int itemCnt = 0;
 		for (int i = 0; cnt > i; ++i)
 		{
-			itemId = (int)a_liMaterail[i].needItemID;
-			itemCnt = (int)a_liMaterail[i].countValue;
+			itemId = a_liMaterail[i].needItemID;
+			itemCnt = a_liMaterail[i].countValue;
 
 			if (GameInfo.IsGameCurrency(itemId))
 				continue;
@@ -717,8 +717,8 @@ public class PlayerInfo
 		int itemCnt = 0;
 		for (int i = 0; cnt > i; ++i)
 		{
-			itemId = (int)a_liMaterail[i].needItemID;
-			itemCnt = (int)a_liMaterail[i].countValue;
+			itemId = a_liMaterail[i].needItemID;
+			itemCnt = a_liMaterail[i].countValue;
 
 			if (GameInfo.IsGameCurrency(itemId))
 				continue;
@@ -737,8 +737,8 @@ public class PlayerInfo
 		int itemCnt = 0;
 		for (int i = 0; cnt > i; ++i)
 		{
-			itemId = (int)a_liMaterail[i].needItemID;
-			itemCnt = (int)a_liMaterail[i].countValue;
+			itemId = a_liMaterail[i].needItemID;
+			itemCnt = a_liMaterail[i].countValue;
 
 			if (GameInfo.IsGameCurrency(itemId))
 				continue;
@@ -757,8 +757,8 @@ public class PlayerInfo
 		int itemCnt = 0;
 		for (int i = 0; cnt > i; ++i)
 		{
-			itemId = (int)a_liMaterail[i].needItemID;
-			itemCnt = (int)a_liMaterail[i].countValue;
+			itemId = a_liMaterail[i].needItemID;
+			itemCnt = a_liMaterail[i].countValue;
 
 			if (GameInfo.IsGameCurrency(itemId))
 				continue;
@@ -1685,7 +1685,7 @@ public class PlayerInfo
 		
 		if (!isAlreadyCleared)
 		{
-			int stageNumber = (int)stageid + 1;
+			int stageNumber = stageid + 1;
 			int newStageIndex = Mathf.Min(stageNumber, CurrentStage.maxStageIndex);
 			
 			ClearedStageInfo info = new ClearedStageInfo();
@@ -1697,13 +1697,13 @@ public class PlayerInfo
 			if( CurrentStage.m_bIsHard == true )
 			{
 				m_iMarkedStageIndex_Hard = newStageIndex;
-				info.stageID = (int)stageid;
+				info.stageID = stageid;
 				m_ClearedStages_Hard.Add(info);
 			}
 			else
 			{
 				m_iMarkedStageIndex_Nomal = newStageIndex;
-				info.stageID = (int)stageid;
+				info.stageID = stageid;
 				m_ClearedStages_Nomal.Add(info);
 				
 				int iMod = m_ClearedStages_Nomal.Count % 10;
