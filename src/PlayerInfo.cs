@@ -434,24 +434,24 @@ public class PlayerInfo
 		m_mapEquipment.Add(a_cEquip.nUID, a_cEquip);
 	}
 
-	public CCharacter FindCharacter_withItemID(int a_nIndex)
+	public CCharacter FindCharacter_withItemID(int a_nItemId)
 	{
 		foreach (CCharacter charactor in m_mapCharacter.Values)
 		{
-			if (charactor.nItemId == a_nIndex)
+			if (charactor.nItemId == a_nItemId)
 				return charactor;
 		}
 
 		return null;
 	}
 
-	public List<CCharacter> FindCharacters_withItemID(int a_nIndex)
+	public List<CCharacter> FindCharacters_withItemID(int a_nItemId)
 	{
 		List<CCharacter> ret = new List<CCharacter>();
 
 		foreach (CCharacter charactor in m_mapCharacter.Values)
 		{
-			if (charactor.nItemId == a_nIndex)
+			if (charactor.nItemId == a_nItemId)
 				ret.Add(charactor);
 		}
 
@@ -832,10 +832,10 @@ public class PlayerInfo
 
 		int nUID = GetNewSkillUID();
 		ServerSkill serverSkill = new ServerSkill(nUID, a_nItemId, a_nOwnerUID);
-		CSkill characterData = new CSkill(serverSkill, null);
-		AddSkill(characterData);
+		CSkill skillData = new CSkill(serverSkill, null);
+		AddSkill(skillData);
 
-		return characterData;
+		return skillData;
 	}
 
 	public CEquip CreateNewEquip(int a_nItemId, int a_nOwnerUID)
@@ -849,10 +849,10 @@ public class PlayerInfo
 
 		int nUID = GetNewEquipUID();
 		ServerEquipment serverEquip = new ServerEquipment(nUID, a_nItemId, a_nOwnerUID);
-		CEquip characterData = new CEquip(serverEquip);
-		AddEquip(characterData);
+		CEquip equipData = new CEquip(serverEquip);
+		AddEquip(equipData);
 
-		return characterData;
+		return equipData;
 	}
 
 	public CMaterial AddMeterialItem(int a_nItemId, int a_nNum)
@@ -1421,8 +1421,8 @@ public class PlayerInfo
 		#region 스태미너 관련
 		if (OffLineDefaultValue.Stamina > m_Stamina)
 		{
-			long distSec = DateTime.Now.Ticks - m_StaminaGenTime.Ticks;
-			TimeSpan tmpSpan = new TimeSpan(distSec);
+			long distTicks = DateTime.Now.Ticks - m_StaminaGenTime.Ticks;
+			TimeSpan tmpSpan = new TimeSpan(distTicks);
 			int dec = (int)tmpSpan.TotalSeconds / (int)TableInfoManager.m_ConfigTable.GetConfigData("staminaPerSec");
 			if ((dec + m_Stamina) > OffLineDefaultValue.Stamina)
 			{
@@ -1528,17 +1528,17 @@ public class PlayerInfo
 			if (m_SurvivalTicket < m_SurvivalTicketMax)
 			{
 				int diffSec = (int)DateTime.Now.Subtract(m_survivalTicketGenTime).TotalSeconds;
-				int staCharTimeSec = (int)TableInfoManager.m_ConfigTable.GetConfigData("survivalTicketPerSec");
-				int restoreStamina = diffSec / staCharTimeSec;
-				if (0 < restoreStamina)
+				int ticketCharTimeSec = (int)TableInfoManager.m_ConfigTable.GetConfigData("survivalTicketPerSec");
+				int restoreTicket = diffSec / ticketCharTimeSec;
+				if (0 < restoreTicket)
 				{
-					m_SurvivalTicket = Mathf.Min(m_SurvivalTicketMax, m_SurvivalTicket + restoreStamina);
+					m_SurvivalTicket = Mathf.Min(m_SurvivalTicketMax, m_SurvivalTicket + restoreTicket);
 					m_survivalTicketGenTime = DateTime.Now;
 					UIMainLobbyBG.Instance.UpdateSurvivalTicketCount();
 					Save();
 				}
 				
-				timeStr = Util.SurvivalTicketLabelToString(staCharTimeSec - diffSec);
+				timeStr = Util.SurvivalTicketLabelToString(ticketCharTimeSec - diffSec);
 			}
 			
 			if (UIMainLobbyBG.Instance)
