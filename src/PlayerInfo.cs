@@ -232,7 +232,7 @@ public class PlayerInfo
 	public bool IsGuestMode
 	{
 		get
-		{ return m_authType == eLoginType.Guest;; }
+		{ return m_authType == eLoginType.Guest; }
 	}
 
 	public bool HasRecordOnLocal
