@@ -3,7 +3,7 @@ using System.Text;
 
 /// <summary>
 /// RC4 over the UTF-8 bytes of the text with the UTF-8 bytes of the key; the result is base64, as
-/// the AES play code is.
+/// AES.EncryptRJ256's is.
 /// </summary>
 public static class RC4Crypt
 {
