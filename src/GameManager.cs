@@ -27,7 +27,7 @@ public class GameManager : MonoBehaviour
                 _instance = FindObjectOfType(typeof(GameManager)) as GameManager;
                 if (_instance == null)
                 {
-                    _instance = new GameObject("GameManager").AddComponent<GameManager>() as GameManager;
+                    _instance = new GameObject("GameManager").AddComponent<GameManager>();
                     Debug.LogWarning("===========GameManager spawned==============");
                 }
             }
