@@ -670,9 +670,9 @@ public class GameManager : MonoBehaviour
     }
 
 	private void CheckStaminaPush() {
-		if(PlayerInfo.Instance.m_Stamina < 100) {
+		if(PlayerInfo.Instance.m_Stamina < PlayerInfo.Instance.m_StaminaMax) {
 			// 현재 스테미나가 얼마나 지나야 다 찰건지 체크
-			float remainingSeconds = (100 - PlayerInfo.Instance.m_Stamina) * (int)TableInfoManager.m_ConfigTable.GetConfigData("staminaPerSec") 
+			float remainingSeconds = (PlayerInfo.Instance.m_StaminaMax - PlayerInfo.Instance.m_Stamina) * (int)TableInfoManager.m_ConfigTable.GetConfigData("staminaPerSec") 
 									- (int)DateTime.Now.Subtract(PlayerInfo.Instance.m_StaminaGenTime).TotalSeconds;
 			// If the computation is zero or negative, the reminder is still scheduled 10 seconds
 			// out.
@@ -680,8 +680,8 @@ public class GameManager : MonoBehaviour
 			PushManager.Instance.CreateScheduledNotifications((int)remainingSeconds,GameDefine.gameTitle, Locale.Get("LocalPushMain_StaminaText"), 
 																			PushManager.PushID.FullOfAdventureStamina);
 		}
-		if(PlayerInfo.Instance.m_SurvivalTicket < 10) {
-			float remainingSeconds = (10 - PlayerInfo.Instance.m_SurvivalTicket) * (int)TableInfoManager.m_ConfigTable.GetConfigData("survivalTicketPerSec") 
+		if(PlayerInfo.Instance.m_SurvivalTicket < PlayerInfo.Instance.m_SurvivalTicketMax) {
+			float remainingSeconds = (PlayerInfo.Instance.m_SurvivalTicketMax - PlayerInfo.Instance.m_SurvivalTicket) * (int)TableInfoManager.m_ConfigTable.GetConfigData("survivalTicketPerSec") 
 									- (int)DateTime.Now.Subtract(PlayerInfo.Instance.m_survivalTicketGenTime).TotalSeconds;			
 			if(remainingSeconds <= 0) remainingSeconds = 10;
 			PushManager.Instance.CreateScheduledNotifications((int)remainingSeconds,GameDefine.gameTitle, Locale.Get("LocalPushMain_SurvivalText"), 
