@@ -157,12 +157,12 @@ public class DListViewController : MVController
         }
 
         // 범위를 벗어난 리스트 찾아서 돌면서 제거
-        List<Page> aliveList = cachedPages.FindAll(obj =>
+        List<Page> outOfRangeList = cachedPages.FindAll(obj =>
         {
             // This selects pages outside the span, which are then released.
             return obj.pageNo <	minPage	|| obj.pageNo > maxPage;
         });
-        foreach	(var p in aliveList)
+        foreach	(var p in outOfRangeList)
         {
             ClearPage(p);
             cachedPages.Remove(p);
@@ -279,8 +279,8 @@ public class DListViewController : MVController
         {
             var	clip = clipPanel.clipRange;
             // Turns the panel's clip offset into the index of the first visible row.
-            int	firstCol = (int)((clip.w - clip.y - clipPanel.clipOffset.y) / itemSize.y);	// 첫번째 줄의	col
-            int	firstItemOffset = firstCol * columns;				// 첫번째 줄 index
+            int	firstRow = (int)((clip.w - clip.y - clipPanel.clipOffset.y) / itemSize.y);	// 첫번째 줄 번호
+            int	firstItemOffset = firstRow * columns;				// 첫번째 줄 index
             // ClipRange	아래의	offset 이미지 출력해서 어색함 방지
             UpdatePages(new	Vector2(Mathf.Max(0, firstItemOffset - pageSize	* 2), Mathf.Min(m_array.Length -1, firstItemOffset + pageSize * 2)));
         }
