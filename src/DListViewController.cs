@@ -228,7 +228,7 @@ public class DListViewController : MVController
             MVController val = System.Array.Find(cs, element =>
             {
                 return element.m_model == m_array[index];
-            }) as MVController;
+            });
             if (val != null)
             {
                 return val.gameObject;
@@ -268,7 +268,6 @@ public class DListViewController : MVController
             itemSize = GetBounds(item.transform);
             clipPanel =	NGUITools.FindInParents<UIPanel>(m_gridForList.gameObject);
 
-            var	clip = clipPanel.clipRange	;
             // 보여질 전체 컬럼
             pageSize = (int)((clipPanel.clipRange.w - clipPanel.clipRange.y + itemSize.y) / itemSize.y) * columns;
 
