@@ -46,8 +46,7 @@ public class BGMManager : MonoBehaviour
 
         // A value of exactly 1 means "restore the scene volume", not full loudness. Any other
         // value is used as it is.
-        float fVolume = (fvolume == 1f) ? m_fBGMInitVol : fvolume;
-        m_BGMAudioSource.volume = fVolume;
+        m_BGMAudioSource.volume = (fvolume == 1f) ? m_fBGMInitVol : fvolume;
     }
 
     public void SetBGM(string name, bool restartBGM = false)
