@@ -143,7 +143,7 @@ namespace UnityEngine
             FlushWake();
         }
 
-        static IEnumerable<Behaviour> Behaviours()
+        static IEnumerable<Behaviour> MonoBehaviours()
         {
             List<Behaviour> list = new List<Behaviour>();
             foreach (GameObject go in s_objects)
@@ -159,7 +159,7 @@ namespace UnityEngine
             while (any)
             {
                 any = false;
-                foreach (Behaviour b in Behaviours())
+                foreach (Behaviour b in MonoBehaviours())
                     if (!b.m_started && b.m_onEnabled && !b.m_destroyed)
                     {
                         b.m_started = true;
@@ -171,7 +171,7 @@ namespace UnityEngine
 
         static void Broadcast(string message, params object[] args)
         {
-            foreach (Behaviour b in Behaviours())
+            foreach (Behaviour b in MonoBehaviours())
                 if (b.m_started && b.m_onEnabled && !b.m_destroyed)
                     b.Send(message, args);
         }
