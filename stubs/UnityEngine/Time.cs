@@ -14,13 +14,13 @@ namespace UnityEngine
         public static float fixedDeltaTime { get { return 0.02f; } }
         public static int frameCount { get; private set; }
 
-        internal static void Advance(float frame)
+        internal static void Advance(float frameDuration)
         {
             frameCount++;
-            unscaledDeltaTime = frame;
-            deltaTime = frame * timeScale;
+            unscaledDeltaTime = frameDuration;
+            deltaTime = frameDuration * timeScale;
             s_time += deltaTime;
-            s_unscaledTime += frame;
+            s_unscaledTime += frameDuration;
         }
 
         internal static void Reset()
