@@ -37,7 +37,7 @@ public class CCharacter : Item
         {
             // Skill slots are filled in table order. A seventh listed skill would overrun the
             // six-slot array.
-            nInitItemId = (int)m_Info.ListCharacterSkillInfo[i].skill_ItemID;
+            nInitItemId = m_Info.ListCharacterSkillInfo[i].skill_ItemID;
             if(TableInfoManager.m_ItemInfoTable.TryGetValue(nInitItemId, out info) == false)
             {
                 Debug.LogError("error - check table or table load");
@@ -51,7 +51,7 @@ public class CCharacter : Item
         nCnt = m_Info.ListCharacterEquipInfo.Count;
         for(int i = 0; i < nCnt; ++i)
         {
-            nInitItemId = (int)m_Info.ListCharacterEquipInfo[i].equip_ItemID;
+            nInitItemId = m_Info.ListCharacterEquipInfo[i].equip_ItemID;
             if(TableInfoManager.m_ItemInfoTable.TryGetValue(nInitItemId, out info) == false)
             {
                 Debug.LogError("error - check table or table load");
@@ -60,7 +60,7 @@ public class CCharacter : Item
             
             // Equip slots are placed by the item's classType, parsed as eGameData.eEquipSlot, and
             // not by table order.
-            nInitIndex = (int)System.Enum.Parse(typeof(GameData.eEquipSlot), (string)info.classType);
+            nInitIndex = (int)System.Enum.Parse(typeof(GameData.eEquipSlot), info.classType);
             m_nArrEquipItemId[nInitIndex] = nInitItemId;
         }
     }

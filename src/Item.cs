@@ -38,7 +38,7 @@ public class Item
         {
             // Throws if the table's itemType text is not an eItemType name. A missing entry only
             // logs and leaves m_Info null.
-            m_ItemType = (GameData.eItemType)System.Enum.Parse( typeof(GameData.eItemType), (string)m_Info.itemType);
+            m_ItemType = (GameData.eItemType)System.Enum.Parse( typeof(GameData.eItemType), m_Info.itemType);
         }
         else
         {
