@@ -58,7 +58,7 @@ public class CCharacter : Item
                 return;
             }
             
-            // Equip slots are placed by the item's classType, parsed as eGameData.eEquipSlot, and
+            // Equip slots are placed by the item's classType, parsed as GameData.eEquipSlot, and
             // not by table order.
             nInitIndex = (int)System.Enum.Parse(typeof(GameData.eEquipSlot), info.classType);
             m_nArrEquipItemId[nInitIndex] = nInitItemId;
