@@ -113,7 +113,7 @@ public class CEquip : Item
     {
         // A null result leaves the previous stats and skills in place, because the reset comes
         // after this check.
-        m_EquipInfo = TableInfoManager.m_EquipInfotable.GetEquipInfo(m_ServerVal.nItemId, m_ServerVal.nGrade, m_ServerVal.nEnchantLevel);
+        m_EquipInfo = TableInfoManager.m_EquipInfoTable.GetEquipInfo(m_ServerVal.nItemId, m_ServerVal.nGrade, m_ServerVal.nEnchantLevel);
         if(m_EquipInfo == null)
         {
             Debug.LogError("logic error");

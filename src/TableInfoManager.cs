@@ -31,7 +31,7 @@ public class TableInfoManager
     public static CouponInfoTable m_CouponInfoTable;
     public static DailyMissionInfoTable m_DailyMissionInfoTable;
     public static ItemInfoTable m_ItemInfoTable;
-    public static EquipInfoTable m_EquipInfotable;
+    public static EquipInfoTable m_EquipInfoTable;
     public static RestrictNameTable m_RestrictNameTable;
     public static GameEventInfoTable m_GameEventInfoTable = new GameEventInfoTable();
 
@@ -60,7 +60,7 @@ public class TableInfoManager
             m_listTable.Add(new LocalizationTable());
             m_listTable.Add(m_LevelInfoTable = new LevelInfoTable());
             m_listTable.Add(m_ItemInfoTable = new ItemInfoTable());
-            m_listTable.Add(m_EquipInfotable = new EquipInfoTable());
+            m_listTable.Add(m_EquipInfoTable = new EquipInfoTable());
             m_listTable.Add(m_SkillInfoTable = new SkillInfoTable());
             m_listTable.Add(m_StageInfoTable = new StageInfoTable());
             m_listTable.Add(m_ShopInfoTable = new ShopInfoTable());
