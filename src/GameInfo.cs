@@ -58,8 +58,7 @@ public class GameInfo
     }
     public static int GetItemTypeNum(string strType)
     {
-        GameData.eItemType eventypeVal =  GetItemTypeEnum(strType);
-        return (int)eventypeVal;
+        return (int)GetItemTypeEnum(strType);
     }
 
     public static GameData.eItemType GetItemTypeEnum(string strType)

@@ -134,13 +134,11 @@ public class ShopInfoTable : ITable
 
     public ShopInfo[] FindAllinCondition(Predicate<ShopInfo> func)
     {
-      ShopInfo[] temp=Array.FindAll(m_ShopInfoTable,func);
-        return temp;
+        return Array.FindAll(m_ShopInfoTable,func);
     }
     public ShopInfo FindinCondition(Predicate<ShopInfo> func)
     {
-        ShopInfo temp = Array.Find(m_ShopInfoTable, func);
-        return temp;
+        return Array.Find(m_ShopInfoTable, func);
     }
     /// <summary>
     /// Replaces the first row whose itemID equals index; if none matches, nothing changes.

@@ -48,7 +48,6 @@ public static class ZipCompress
 		unzipper.Close();
 		rawStream.Close();
 
-		string ssv = Encoding.Default.GetString(decompressedBytes);
-		return ssv;
+		return Encoding.Default.GetString(decompressedBytes);
 	}
 }
