@@ -35,7 +35,7 @@ public class RestrictNameTable
                 {
                     // Words are stored lowercased, so the nickname passed in has to be lowercased
                     // by the caller to match case-insensitively.
-                    m_HashSetRestrictName.Add( restrictNameInfo.RestrictName.ToString().ToLower() );
+                    m_HashSetRestrictName.Add( restrictNameInfo.RestrictName.ToLower() );
                 }
             }
         });
