@@ -107,7 +107,7 @@ public class CSkill : Item
                     return false;
                 
                 // A SkillType of 1 marks an active skill. Only active skills get an in-game icon.
-                return m_SkillInfo.SkillType == 1; // active skill
+                return m_SkillInfo.SkillType == (int)NewSkill.eSkillType.Active; // active skill
             }
     }
 
