@@ -19,7 +19,7 @@ public class CCharacter : Item
     GameData.OtherStatus m_otherStat = new GameData.OtherStatus();
     
     public bool canEnchantEquip = false;
-    public bool canEnhantSkill = false;
+    public bool canEnchantSkill = false;
     public bool canEvolve = false;
 
 

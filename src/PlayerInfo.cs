@@ -253,7 +253,7 @@ public class PlayerInfo
 		{
 			foreach (CCharacter character in Instance.m_mapCharacter.Values)
 			{
-				if (character.canEnchantEquip || character.canEnhantSkill || character.canEvolve)
+				if (character.canEnchantEquip || character.canEnchantSkill || character.canEvolve)
 					return true;
 			}
 			return false;
@@ -2147,7 +2147,7 @@ public class PlayerInfo
 	{
 		foreach (CCharacter character in Instance.m_mapCharacter.Values)
 		{
-			character.canEnhantSkill = false;
+			character.canEnchantSkill = false;
 			
 			foreach (CSkill skill in character.arrSkill)
 			{
@@ -2157,7 +2157,7 @@ public class PlayerInfo
 					{
 						if (skill.nLevel < character.nLevel)
 						{
-							character.canEnhantSkill = true;
+							character.canEnchantSkill = true;
 							break;
 						}
 					}
