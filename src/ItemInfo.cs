@@ -20,7 +20,7 @@ public class ItemInfo
     public Dictionary<int, CharacterStatus> DicCharacterStatusInfo = new Dictionary<int, CharacterStatus>();          // by level
     public Dictionary<int, CharacterGradeUpEffect> dicCharacterGradeUpEffect = new Dictionary<int, CharacterGradeUpEffect>(); // by grade + transcend
     public List<WhatNeedToEvolve> ListWhatNeedToEvolve = new List<WhatNeedToEvolve>();
-    public List<WhatNeedToTranscend> ListWhatNeedToTrascend = new List<WhatNeedToTranscend>();
+    public List<WhatNeedToTranscend> ListWhatNeedToTranscend = new List<WhatNeedToTranscend>();
 
     // skill, equipment
     public List<WhatNeedToEnchant> ListWhatNeedToEnchant;

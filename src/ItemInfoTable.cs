@@ -117,7 +117,7 @@ public class ItemInfoTable : ITable
         foreach (WhatNeedToEvolve row in m_Evolves)
             m_dicItemInfo[row.itemID].ListWhatNeedToEvolve.Add(row);
         foreach (WhatNeedToTranscend row in m_Transcends)
-            m_dicItemInfo[row.itemID].ListWhatNeedToTrascend.Add(row);
+            m_dicItemInfo[row.itemID].ListWhatNeedToTranscend.Add(row);
 
         // enchant and promote costs are shared by every item of a type
         foreach (ItemInfo info in m_Items)

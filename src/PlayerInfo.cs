@@ -2105,7 +2105,7 @@ public class PlayerInfo
 			}
 			else if(5 == character.nGrade && false == character.isTranscendenced)
 			{
-				List<WhatNeedToTranscend> Material = character.m_Info.ListWhatNeedToTrascend;
+				List<WhatNeedToTranscend> Material = character.m_Info.ListWhatNeedToTranscend;
 				if (Instance.CheckMaterialCount(Material))
 					character.canEvolve = true;
 			}
