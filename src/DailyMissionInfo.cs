@@ -19,27 +19,27 @@ public class DailyMissionInfo
 		get
 		{
 			// Thousands separators are added, for example 12345 becomes "12,345".
-			string str1 = string.Format("{0}", targetValue.ToString("#,##0"));
-			string str2 = string.Empty;
+			string targetText = string.Format("{0}", targetValue.ToString("#,##0"));
+			string typeName = string.Empty;
 
-			// An unlisted mission type leaves str2 empty.
+			// An unlisted mission type leaves typeName empty.
 			switch(missionType1)
 			{
 				case "Survival":
-					str2 = Locale.Get("~Survival");
+					typeName = Locale.Get("~Survival");
 					break;
 				case "Adventure":
-					str2 = Locale.Get("~Adventure");
+					typeName = Locale.Get("~Adventure");
 					break;
 				case "Shop":
-					str2 = Locale.Get("~Shop");
+					typeName = Locale.Get("~Shop");
 					break;
 				case "DailyDungeon":
-					str2 = Locale.Get("~DailyDungeon");
+					typeName = Locale.Get("~DailyDungeon");
 					break;
 			}
 
-			return Locale.Get(desc_localkey, str1, str2);
+			return Locale.Get(desc_localkey, targetText, typeName);
 		}
 	} 
 }

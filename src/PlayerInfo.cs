@@ -1568,8 +1568,8 @@ public class PlayerInfo
 
 	public DateTime GetStaminaFullTime()
 	{
-		int tmp = (int)TableInfoManager.m_ConfigTable.GetConfigData("staminaPerSec");
-		return m_StaminaGenTime.AddSeconds((m_StaminaMax - m_Stamina) * tmp);
+		int staminaPerSec = (int)TableInfoManager.m_ConfigTable.GetConfigData("staminaPerSec");
+		return m_StaminaGenTime.AddSeconds((m_StaminaMax - m_Stamina) * staminaPerSec);
 	}
 
 	public int GetStaminaNeed(int stageid)
